@@ -1,0 +1,74 @@
+using System;
+using System.Net;
+using System.Text;
+using System.Threading;
+using backlink.Utility;
+
+
+namespace backlink.net.Html.WebFactory
+{
+    public class HpWritePostData
+    {
+        private ManualResetEvent allDone2;
+
+        public HpWritePostData() {
+            allDone2 = new ManualResetEvent(false);
+        }
+
+        public int Write(HttpWebRequest request, string data) {
+            int len = 0;
+
+            try
+            {
+                ASCIIEncoding an = new ASCIIEncoding();
+                byte[] buffer = an.GetBytes(data);
+                len = (int)buffer.Length;
+                request.ContentLength = len;
+
+                RequestState reqState = new RequestState();
+                reqState.request = request;
+
+                request.BeginGetRequestStream(new AsyncCallback(GetRequestStreamCallback), reqState);
+                //等JOb做完，只等15分钟，15分钟后不管做没做完。
+                allDone2.WaitOne(TimeSpan.FromMinutes(15));
+
+                if (reqState.responseStream != null)
+                {
+                    reqState.responseStream.Write(buffer, 0, len);
+                    reqState.responseStream.Close();
+                }
+
+            }
+            catch (Exception e)
+            {
+                WriteLog.CreateLog(e);
+            }
+            return len;
+        }
+
+
+        private void GetRequestStreamCallback(IAsyncResult asyncResult)
+        {
+            try
+            {
+                RequestState myRequestState = (RequestState)asyncResult.AsyncState;
+                WebRequest myWebRequest = myRequestState.request;
+
+                if (asyncResult.IsCompleted)
+                {
+                    myRequestState.responseStream = myWebRequest.EndGetRequestStream(asyncResult);
+                }
+            }
+            catch (Exception e)
+            {
+                WriteLog.CreateLog(e);
+            }
+            allDone2.Set();
+        }
+
+        /// <summary>
+        /// 实例
+        /// </summary>
+        public static HpWritePostData getInstance { get { return new HpWritePostData(); } }
+    }
+}

@@ -1,0 +1,43 @@
+namespace backlink.net
+{
+    public class mmd
+    {
+        public static string getUser
+        {
+            get { return "USER {0}"; }
+
+        }
+
+        public static string getPass
+        {
+            get { return "PASS {0}"; }
+
+        }
+
+        public static string getStat
+        {
+            get { return "STAT"; }
+
+        }
+
+        public static string getQuit
+        {
+            get { return "QUIT"; }
+
+        }
+
+        public static string getRetr
+        {
+            get { return "RETR {0}"; }
+
+        }
+
+        public static string getDele
+        {
+            get { return "DELE {0}"; }
+
+        }
+
+
+    }
+}

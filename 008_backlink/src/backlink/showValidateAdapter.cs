@@ -1,0 +1,21 @@
+/*
+ * Opens a modal ShowValidate dialog for getUrl and wraps the text the user typed, together with
+ * the dialog's cookie, in a ValidateMessage.
+ */
+using backlink.Utility;
+
+namespace backlink
+{
+    public class showValidateAdapter : IShowUserInput
+    {
+        #region o1showSelfValidate
+        public string getUrl { get; set; }
+        public ValidateMessage getUserInput()
+        {
+            ShowValidate sv = new ShowValidate(getUrl);
+            sv.ShowDialog();
+            return new  ValidateMessage(sv.getUserInput, sv.getCookie);
+        }
+        #endregion
+    }
+}
