@@ -105,3 +105,16 @@ namespace backlink.net.Interface
 
 
 }
+
+namespace backlink.net.Interface
+{
+    /// <summary>
+    /// Decodes a mail body of one Content-Transfer-Encoding, reading its bytes in a code page.
+    /// </summary>
+    public interface ImailDecode
+    {
+        string decode(string mailbody, string codepage = "gb18030");
+
+        string encode(string mailbody);
+    }
+}

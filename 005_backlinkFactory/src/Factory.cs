@@ -20,10 +20,9 @@ namespace backlink.Factory
 
         public static IHtmlHelp CreateHtmlHelp()
         {
-            Assembly assm = Assembly.Load("backlink.net.dll");
-            // CreateInstance returns null when no type has this name, so callers can get null
-            // back; a type not implementing IHtmlHelp throws on the cast.
-            object obj = assm.CreateInstance("BlsHtmlHelp");
+            Assembly assm = Assembly.Load("backlink.net");
+            // A type not implementing IHtmlHelp throws on the cast.
+            object obj = assm.CreateInstance("backlink.net.Html.BlsHtmlHelp");
 
             return (IHtmlHelp)obj;
         }

@@ -20,7 +20,7 @@ namespace backlink.net
 
 
         private byte[] getCommandBytes(string command, string param = "") {
-            return (System.Text.Encoding.ASCII.GetBytes(string.Format("{0} {1}\r\n", command, param)));
+            return (System.Text.Encoding.ASCII.GetBytes(string.Format(command, param) + "\r\n"));
 
         }
 
@@ -62,6 +62,7 @@ namespace backlink.net
                     Client = new TcpClient(mailServer, 110);
                     Stream = Client.GetStream();
                     Reader = new StreamReader(Client.GetStream());
+                    recBuffer.Add(Reader.ReadLine());
 
                     writePop3Content(Stream, mmd.getUser, user);
 
@@ -119,6 +120,7 @@ namespace backlink.net
         {
             string mailBody;
             List<string> content = new List<string>();
+            bool named = true;
 
             try
             {
@@ -132,10 +134,7 @@ namespace backlink.net
                     {
                         if (mailBody.IndexOf("Subject") == 0)
                         {
-                            if (!mailBody.Contains(mailName))
-                            {
-                                return "";
-                            }
+                            named = mailBody.Contains(mailName);
 
                         }
                         content.Add(mailBody);
@@ -145,6 +144,13 @@ namespace backlink.net
                             mailBody = mailBody.Trim();
                         }
                     }
+
+                    // The whole mail is read first, so that the next reply starts at its own line.
+                    if (!named)
+                    {
+                        return "";
+                    }
+                    getMailBody = string.Join("\r\n", content);
 
                     if (ifDelBackup)
                     {

@@ -205,6 +205,7 @@ CONNECTION: Close
             {
                 strHead += "COOKIE: " + cookies + "\r\n";
             }
+            strHead += "\r\n";
             byte[] buff = Encoding.GetEncoding(encoding).GetBytes(strHead);
             MyClientSocket.Send(buff);
 
