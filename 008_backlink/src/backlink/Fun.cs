@@ -1,6 +1,7 @@
 /*
  * Coordinates the main window's actions against one static adapter config. Views register as
- * IFunUpdate listeners, and update refreshes them after init and after each project file action.
+ * IFunUpdate listeners, and update refreshes them after init, after each project file action and
+ * whenever a job is added, deleted or its page closed.
  * Deleting a job needs the user's confirmation first, and showPage opens a job's article editor in
  * a new tab.
  */
@@ -11,7 +12,6 @@ using System.Windows.Forms;
 
 using Telerik.WinControls;
 using Telerik.WinControls.UI;
-using Telerik.WinControls.Data;
 using backlink.Factory;
 using backlink.config;
 using backlink.data;
@@ -57,7 +57,10 @@ namespace backlink
         #region 新建文章
         public void ShowNewPage(RadPageView rpv)
         {
-
+            Process p = new Process { getId = Guid.NewGuid().ToString("N"), getName = "新建文章" + (config.getProcessList.Count + 1) };
+            config.getProcessList.Add(p);
+            this.update();
+            showPage(rpv, p);
         }
         #endregion
         #region 作业结果
@@ -69,7 +72,11 @@ namespace backlink
         #region 打开编辑窗口
         public void ShowEditPage(RadPageView rpv, string id)
         {
-
+            Process p = config.SearchProcess(id);
+            if (p != null)
+            {
+                showPage(rpv, p);
+            }
         }
         private void showPage(RadPageView rpv, IProcess process)
         {
@@ -88,7 +95,7 @@ namespace backlink
 
         void pvcp_CloseEvent(object sender, bkevent.MessageEvent e)
         {
-            ;
+            this.update();
         }
         #endregion
         #endregion
@@ -107,6 +114,7 @@ namespace backlink
                 if (dr == DialogResult.OK)
                 {
                     config.DelProcess(id);
+                    this.update();
                 }
             }
         }
@@ -124,21 +132,21 @@ namespace backlink
         }
         #endregion
         #region 打开项目
-        public void fileOpen()
+        public void fileOpen(string fileName = null)
         {
-            FileAction(new FileOpen());
+            FileAction(new FileOpen(fileName));
         }
         #endregion
         #region 保存项目
         public void fileSave()
         {
-
+            FileAction(new FileSave(DataSeting.ProjectFile));
         }
         #endregion
         #region 另存项目
-        public void fileOtherSave()
+        public void fileOtherSave(string fileName = null)
         {
-
+            FileAction(new FileSave(fileName));
         }
         #endregion
         #region 新建项目

@@ -13,7 +13,6 @@ using System.Windows.Forms;
 
 using Telerik.WinControls;
 using Telerik.WinControls.UI;
-using Telerik.WinControls.Data;
 using backlink.config;
 using backlink.data;
 using backlink.bkevent;
@@ -69,11 +68,13 @@ namespace backlink
         public IProcess iprocess;
         public void init()
         {
-
+            tbTitle.Text = iprocess.getTitle;
+            tbContent.Text = iprocess.getContent;
         }
         private void saveChange()
         {
-
+            iprocess.getTitle = tbTitle.Text;
+            iprocess.getContent = tbContent.Text;
         }
         /// <summary>
         /// Set before closePage runs, so a CloseEvent handler can read which button closed the

@@ -26,10 +26,10 @@ namespace backlink
         {
             if (e.KeyCode == Keys.Enter)
             {
-                // SuppressKeyPress keeps the multiline box from inserting a line break, and the
-                // sent TAB moves focus as a real Tab key would.
+                // SuppressKeyPress keeps the multiline box from inserting a line break, and focus
+                // moves on as a real Tab key would (Mono's SendKeys cannot send that Tab).
                 e.SuppressKeyPress = true;
-                SendKeys.Send("{TAB}");
+                this.Parent.SelectNextControl(this, true, true, true, true);
             }
         }
 
