@@ -1,0 +1,125 @@
+using System;
+using System.Data.SQLite;
+using System.IO;
+using System.Text;
+using backlink.Utility.Firebird;
+using backlink.Utility.Sqlite;
+using FirebirdSql.Data.FirebirdClient;
+using ICSharpCode.SharpZipLib.Zip;
+using update;
+using update.DataBase;
+using Xunit;
+
+namespace backlink.Tests
+{
+    public class UpdateTests : IProgressItem
+    {
+        int refreshes;
+        public void refresh() { refreshes++; }
+
+        static string NewFolder()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "backlink-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        [Fact]
+        public void DownloadShowsProgressClearsTheFolderAndUnzipsThePackage()
+        {
+            var zip = new MemoryStream();
+            using (var s = new ZipOutputStream(zip))
+            {
+                foreach (string name in new[] { "xstj.exe", "data/menu.txt" })
+                {
+                    s.PutNextEntry(new ZipEntry(name));
+                    byte[] text = Encoding.ASCII.GetBytes("new " + name);
+                    s.Write(text, 0, text.Length);
+                }
+            }
+            byte[] package = zip.ToArray();
+            string dir = NewFolder();
+            File.WriteAllText(Path.Combine(dir, "old.txt"), "old");
+            using (var server = new LoopbackServer(r => LoopbackServer.Reply("", package)))
+            {
+                var progress = new ProgressValue { item = this };
+                Download.getInstance.DownloadFile(server.Url + "pkg.zip", Path.Combine(dir, "升级包.zip"), progress);
+                Assert.Equal(package.Length, progress.getMax);
+                Assert.Equal(package.Length, progress.getValue);
+                Assert.True(refreshes > 1);
+            }
+            Assert.False(File.Exists(Path.Combine(dir, "old.txt")));
+            Assert.Equal("new xstj.exe", File.ReadAllText(Path.Combine(dir, "xstj.exe")));
+            Assert.Equal("new data/menu.txt", File.ReadAllText(Path.Combine(dir, "data", "menu.txt")));
+        }
+
+        [Fact]
+        public void ZipAFileAndAFolderThenUnzipThem()
+        {
+            string dir = NewFolder(), old = Environment.CurrentDirectory;
+            Directory.CreateDirectory(Path.Combine(dir, "pkg"));
+            File.WriteAllText(Path.Combine(dir, "pkg", "a.txt"), "first");
+            File.WriteAllText(Path.Combine(dir, "pkg", "b.txt"), new string('b', 5000));
+            Environment.CurrentDirectory = dir;
+            try
+            {
+                var zipper = new ZipClass();
+                zipper.ZipFile("pkg/b.txt", "one.zip", 9, 1024);
+                zipper.ZipFileMain(new[] { "pkg", "folder.zip" });
+                Assert.Throws<FileNotFoundException>(() => zipper.ZipFile("missing.txt", "x.zip", 9, 1024));
+                Directory.Delete("pkg", true);
+
+                UnZipClass.getInstance.UnZip("one.zip", "out/");
+                UnZipClass.getInstance.UnZip("folder.zip");
+            }
+            finally { Environment.CurrentDirectory = old; }
+            Assert.Equal(new string('b', 5000), File.ReadAllText(Path.Combine(dir, "out", "ZippedFile")));
+            Assert.Equal("first", File.ReadAllText(Path.Combine(dir, "pkg", "a.txt")));
+            Assert.Equal(5000, new FileInfo(Path.Combine(dir, "pkg", "b.txt")).Length);
+        }
+
+        [Fact]
+        public void UpdateDbMovesTheMenusUnder2101()
+        {
+            string cs = "ServerType=1;User=SYSDBA;ClientLibrary=libfbclient.so.2;Database=" + Path.Combine(NewFolder(), "update.fdb");
+            FbConnection.CreateDatabase(cs);
+            using (var conn = new FbConnection(cs))
+            {
+                conn.Open();
+                foreach (string sql in new[] { "CREATE TABLE Mg_M_MenuInfo (MenuCode INTEGER, MenuParentCode INTEGER)",
+                    "INSERT INTO Mg_M_MenuInfo VALUES (2231, 1)", "INSERT INTO Mg_M_MenuInfo VALUES (2233, 1)",
+                    "INSERT INTO Mg_M_MenuInfo VALUES (2234, 1)", "INSERT INTO Mg_M_MenuInfo VALUES (2232, 1)" })
+                    new FbCommand(sql, conn).ExecuteNonQuery();
+            }
+            FirebirdUtility.ConnectionString = cs;
+            UpdateDb.getInstance.update();
+            using (var conn = new FbConnection(cs))
+            {
+                conn.Open();
+                var reader = new FbCommand("SELECT MenuCode FROM Mg_M_MenuInfo WHERE MenuParentCode = 2101 ORDER BY MenuCode", conn).ExecuteReader();
+                var codes = new StringBuilder();
+                while (reader.Read()) codes.Append(reader.GetInt32(0)).Append(' ');
+                Assert.Equal("2231 2233 2234 ", codes.ToString());
+            }
+            Assert.Equal(1, FirebirdUtility.ExecSql("UPDATE Mg_M_MenuInfo SET MenuParentCode = ? WHERE MenuCode = ?", 7, 2232));
+        }
+
+        [Fact]
+        public void HelpAnswersForTablesColumnsAndRows()
+        {
+            SQLiteHelper.ConnectionString = "Data Source=" + Path.Combine(NewFolder(), "help.db");
+            using (var conn = SQLiteHelper.getConn(SQLiteHelper.ConnectionString))
+            {
+                conn.Open();
+                new SQLiteCommand("CREATE TABLE job (id INTEGER, Name TEXT); INSERT INTO job VALUES (1, 'a')", conn).ExecuteNonQuery();
+            }
+            Assert.True(help.IsExistsTable("job"));
+            Assert.False(help.IsExistsTable("it's missing"));
+            Assert.True(help.SearchTableColumn("job", "name"));
+            Assert.False(help.SearchTableColumn("job", "title"));
+            Assert.True(help.IsExistsRows("select * from job where id = 1"));
+            Assert.False(help.IsExistsRows("select * from job where id = 2"));
+            Assert.Throws<ArgumentNullException>(() => help.IsExistsTable(""));
+        }
+    }
+}
