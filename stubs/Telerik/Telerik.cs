@@ -14,19 +14,15 @@ namespace Telerik.WinControls
     }
 
     /// <summary>
-    /// A modal box with a button for each answer that the buttons allow.
+    /// A modal box with OK and Cancel, or OK alone: the program asks no other way.
     /// </summary>
     public static class RadMessageBox
     {
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons)
         {
-            DialogResult[] answers =
-                buttons == MessageBoxButtons.OKCancel ? new[] { DialogResult.OK, DialogResult.Cancel } :
-                buttons == MessageBoxButtons.YesNo ? new[] { DialogResult.Yes, DialogResult.No } :
-                buttons == MessageBoxButtons.YesNoCancel ? new[] { DialogResult.Yes, DialogResult.No, DialogResult.Cancel } :
-                buttons == MessageBoxButtons.RetryCancel ? new[] { DialogResult.Retry, DialogResult.Cancel } :
-                buttons == MessageBoxButtons.AbortRetryIgnore ? new[] { DialogResult.Abort, DialogResult.Retry, DialogResult.Ignore } :
-                new[] { DialogResult.OK };
+            DialogResult[] answers = buttons == MessageBoxButtons.OKCancel
+                ? new[] { DialogResult.OK, DialogResult.Cancel }
+                : new[] { DialogResult.OK };
             using (Form box = new Form { Text = caption, FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterScreen, ClientSize = new Size(320, 100), MinimizeBox = false, MaximizeBox = false })
             {
                 FlowLayoutPanel row = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
