@@ -77,7 +77,7 @@ namespace update
 
             url = @"http://download.example/xstj/升级包.zip";
 
-            filename = "升级包.zip";
+            filename = System.IO.Path.Combine("update", "升级包.zip");
 
             InitializeComponent();
             pro.item = this;

@@ -35,7 +35,7 @@ namespace update
 
             if (string.IsNullOrEmpty(path))
             {
-                path = Path.GetFullPath(zipFile);
+                path = Path.GetDirectoryName(Path.GetFullPath(zipFile));
             }
 
             ZipEntry theEntry;
@@ -43,7 +43,7 @@ namespace update
             while ((theEntry = s.GetNextEntry()) != null)
             {
                
-                string directoryName = Path.GetDirectoryName(path);
+                string directoryName = path;
                 string fileName = Path.GetFileName(theEntry.Name);
 
                 //生成解压目录

@@ -1,6 +1,8 @@
 using System;
 using System.Data.SQLite;
 using System.IO;
+using System.Net;
+using System.Reflection;
 using System.Text;
 using backlink.Utility.Firebird;
 using backlink.Utility.Sqlite;
@@ -12,10 +14,8 @@ using Xunit;
 
 namespace backlink.Tests
 {
-    public class UpdateTests : IProgressItem
+    public class UpdateTests
     {
-        int refreshes;
-        public void refresh() { refreshes++; }
 
         static string NewFolder()
         {
@@ -38,19 +38,31 @@ namespace backlink.Tests
                 }
             }
             byte[] package = zip.ToArray();
-            string dir = NewFolder();
-            File.WriteAllText(Path.Combine(dir, "old.txt"), "old");
+            string dir = NewFolder(), old = Environment.CurrentDirectory;
+            Directory.CreateDirectory(Path.Combine(dir, "update"));
+            File.WriteAllText(Path.Combine(dir, "update", "old.txt"), "old");
+            File.WriteAllText(Path.Combine(dir, "backlink.exe"), "program");
+            IWebProxy proxy = WebRequest.DefaultWebProxy;
             using (var server = new LoopbackServer(r => LoopbackServer.Reply("", package)))
             {
-                var progress = new ProgressValue { item = this };
-                Download.getInstance.DownloadFile(server.Url + "pkg.zip", Path.Combine(dir, "升级包.zip"), progress);
-                Assert.Equal(package.Length, progress.getMax);
-                Assert.Equal(package.Length, progress.getValue);
-                Assert.True(refreshes > 1);
+                Environment.CurrentDirectory = dir;
+                WebRequest.DefaultWebProxy = new WebProxy(server.Url);
+                try
+                {
+                    // the window's own address and file name
+                    using (var form = new ProgressForm())
+                    {
+                        typeof(ProgressForm).GetMethod("begin", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+                        Assert.Equal("进度 100%", form.Controls[0].Text);
+                    }
+                }
+                finally { Environment.CurrentDirectory = old; WebRequest.DefaultWebProxy = proxy; }
+                Assert.StartsWith("GET http://download.example/xstj/", server.Requests[0]);
             }
-            Assert.False(File.Exists(Path.Combine(dir, "old.txt")));
-            Assert.Equal("new xstj.exe", File.ReadAllText(Path.Combine(dir, "xstj.exe")));
-            Assert.Equal("new data/menu.txt", File.ReadAllText(Path.Combine(dir, "data", "menu.txt")));
+            Assert.Equal("program", File.ReadAllText(Path.Combine(dir, "backlink.exe")));
+            Assert.False(File.Exists(Path.Combine(dir, "update", "old.txt")));
+            Assert.Equal("new xstj.exe", File.ReadAllText(Path.Combine(dir, "update", "xstj.exe")));
+            Assert.Equal("new data/menu.txt", File.ReadAllText(Path.Combine(dir, "update", "data", "menu.txt")));
         }
 
         [Fact]
@@ -69,7 +81,7 @@ namespace backlink.Tests
                 Assert.Throws<FileNotFoundException>(() => zipper.ZipFile("missing.txt", "x.zip", 9, 1024));
                 Directory.Delete("pkg", true);
 
-                UnZipClass.getInstance.UnZip("one.zip", "out/");
+                UnZipClass.getInstance.UnZip("one.zip", "out");
                 UnZipClass.getInstance.UnZip("folder.zip");
             }
             finally { Environment.CurrentDirectory = old; }
