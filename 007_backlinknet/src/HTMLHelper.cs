@@ -34,10 +34,10 @@ namespace backlink.net
             //分解每项cookie
             foreach (string _cookie in sCookie)
             {
-                // Splits on every '=' and keeps the first two parts. For example, " sid = x "
-                // becomes Cookie("sid","x"), "k=a=b" keeps only "a", and a part with no '=', such
-                // as "flag", is skipped; "a=1; b=2" gives two cookies.
-                string[] namevalue = _cookie.Split('=');
+                // Splits on the first '=' only. For example, " sid = x " becomes
+                // Cookie("sid","x"), "k=a=b" keeps "a=b", and a part with no '=', such as "flag",
+                // is skipped; "a=1; b=2" gives two cookies.
+                string[] namevalue = _cookie.Split(new[] { '=' }, 2);
                 if (namevalue != null && namevalue.Count() > 1)
                 {
                     cookies.Add(new Cookie(namevalue[0].Trim(), namevalue[1].Trim()));
@@ -90,6 +90,7 @@ namespace backlink.net
                 httpWebResponse.Cookies = httpWebRequest.CookieContainer.GetCookies(httpWebRequest.RequestUri);
                 CookieCollection cookieCollection = httpWebResponse.Cookies;
                 string str1 = httpWebRequest.CookieContainer.GetCookieHeader(httpWebRequest.RequestUri);
+                httpWebResponse.Close();
                 return cookieContainer;
             }
             catch (Exception ex)

@@ -115,6 +115,7 @@ namespace backlink.net
             // The reply is decoded with the encoding the caller passes, which postToPing sets to
             // UTF-8.
             string sResult = new StreamReader(stream2, ssResponseEncoding).ReadToEnd();
+            response.Close();
             return sResult;
         }
     }

@@ -121,6 +121,7 @@ namespace backlink.net
             string mailBody;
             List<string> content = new List<string>();
             bool named = true;
+            getMailBody = "";
 
             try
             {
@@ -150,7 +151,7 @@ namespace backlink.net
                     {
                         return "";
                     }
-                    getMailBody = string.Join("\r\n", content);
+                    getMailBody = string.Join("\r\n", content.Skip(1)); // after the +OK status line
 
                     if (ifDelBackup)
                     {

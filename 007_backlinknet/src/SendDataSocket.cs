@@ -76,7 +76,7 @@ CONNECTION: Close
 
 {4}";
 
-            strHead = string.Format(strHead, uri.PathAndQuery, uri.Host, postString.Length, cookies, postString);
+            strHead = string.Format(strHead, uri.PathAndQuery, uri.Host, Encoding.GetEncoding(encoding).GetByteCount(postString), cookies, postString);
             var buff = Encoding.GetEncoding(encoding).GetBytes(strHead);
             //客户端发送HTTP请求
             Socket MyClientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
@@ -104,7 +104,7 @@ CONNECTION: Close
         public static string Recv(Socket sock, Encoding encode)
         {
             byte[] buffer = new byte[1024 * 1];
-            StringBuilder sb = new StringBuilder();
+            var received = new System.IO.MemoryStream();
 
             try
             {
@@ -114,13 +114,13 @@ CONNECTION: Close
                 // a pause is not read.
                 Thread.Sleep(50);
                 int count = sock.Receive(buffer); //default recv 
-                sb.Append(encode.GetString(buffer, 0, count));   //invoke GetChars 
+                received.Write(buffer, 0, count);
                 while (sock.Available > 0)
                 {
                     Thread.Sleep(300);//wait for remain data for arrive 
                     Array.Clear(buffer, 0, buffer.Length);
                     count = sock.Receive(buffer); //default recv
-                    sb.Append(encode.GetString(buffer, 0, count));//invoke GetChars  
+                    received.Write(buffer, 0, count);
                 }
                 sock.Close();
             }
@@ -130,8 +130,8 @@ CONNECTION: Close
             }
 
             // On any exception the failure is logged and whatever was gathered so far is returned,
-            // which may be empty.
-            return sb.ToString();
+            // which may be empty. The bytes are decoded once, so no character is split between reads.
+            return encode.GetString(received.ToArray());
         }
 
         /// <summary>
@@ -155,9 +155,8 @@ CONNECTION: Close
                     // Skips the 12 characters of "Set-Cookie: " and keeps everything up to and
                     // including the first semicolon. For "Set-Cookie: a=1; path=/" the semicolon
                     // is at 15, so Substring(12, 4) gives "a=1;", and two cookies join as
-                    // "a=1;b=2;". A line without a semicolon gives a negative length, and
-                    // Substring throws.
-                    string value = item.Substring(12, semiClon - 11);
+                    // "a=1;b=2;". A line without a semicolon is taken to its end: "x=1;".
+                    string value = semiClon < 0 ? item.Substring(12) + ";" : item.Substring(12, semiClon - 11);
                     cookies.Append(value);
                 }
                 if (item.StartsWith("Location:"))
@@ -211,14 +210,16 @@ CONNECTION: Close
 
             // Reads 1 KB at a time and appends until Receive returns 0, which happens only when
             // the server closes the connection, so the call blocks for as long as the connection
-            // stays open.
+            // stays open. The bytes are decoded once at the end.
             int num = -1;
             Byte[] buffer = new byte[1024 * 1];
+            var received = new System.IO.MemoryStream();
             do
             {
                 num = MyClientSocket.Receive(buffer);
-                remoteHtml += Encoding.GetEncoding(encoding).GetString(buffer, 0, num);
+                received.Write(buffer, 0, num);
             } while (num != 0);
+            remoteHtml = Encoding.GetEncoding(encoding).GetString(received.ToArray());
             return remoteHtml;
         }
     }

@@ -44,36 +44,42 @@ namespace backlink.Tests
                 ? LoopbackServer.Reply("Set-Cookie: sid=42; path=/\r\n", new byte[0])
                 : LoopbackServer.Reply("", Encoding.UTF8.GetBytes("页面"))))
             {
-                var header = new HttpHeader { method = "POST", contentType = "application/x-www-form-urlencoded", cookies = "a=1; flag", maxTry = 2, accept = "*/*", userAgent = "t" };
+                var header = new HttpHeader { method = "POST", contentType = "application/x-www-form-urlencoded", cookies = "a=1; flag; t=YQ==", maxTry = 2, accept = "*/*", userAgent = "t" };
+                HTMLHelper.GetCooKie(server.Url + "login", "u=y", header);
                 CookieContainer cc = HTMLHelper.GetCooKie(server.Url + "login", "u=x", header);
-                Assert.Contains("u=x", server.Requests[0]);
-                Assert.Contains("a=1", server.Requests[0]);
+                Assert.Contains("u=x", server.Requests[1]);
+                Assert.Contains("a=1", server.Requests[1]);
+                Assert.Contains("t=YQ==", server.Requests[1]);
                 Assert.Equal("42", cc.GetCookies(new Uri(server.Url))["sid"].Value);
 
+                // two logins held both of the host's connections until their replies were closed
                 Assert.Equal("页面", HTMLHelper.GetHtml(server.Url + "page", cc, header));
-                Assert.Contains("sid=42", server.Requests[1]);
+                Assert.Contains("sid=42", server.Requests[2]);
 
                 header.maxTry = 0;
                 Assert.Equal("", HTMLHelper.GetHtml(server.Url + "page", cc, header));
             }
             Assert.Null(HTMLHelper.strToCookie("http://x/", ""));
+            Assert.Equal("a=b", HTMLHelper.strToCookie("http://x/", "k=a=b").GetCookies(new Uri("http://x/"))["k"].Value);
         }
 
         [Fact]
         public void SocketPostsAndGetsOnPort80AndReadsCookies()
         {
-            using (var server = new LoopbackServer(r => Encoding.ASCII.GetBytes(
-                "HTTP/1.1 302 Found\r\nSet-Cookie: a=1; path=/\r\nSet-Cookie: b=2; path=/\r\nLocation: /next\r\n\r\n" + r.Split(' ')[0]), 80))
+            // over 1 KB of three-byte characters, so that some fall across two reads
+            string page = new string('页', 800);
+            using (var server = new LoopbackServer(r => Encoding.UTF8.GetBytes(
+                "HTTP/1.1 302 Found\r\nSet-Cookie: a=1; path=/\r\nSet-Cookie: b=2; path=/\r\nSet-Cookie: x=1\r\nLocation: /next\r\n\r\n" + r.Split(' ')[0] + page), 80))
             {
                 var socket = new SendDataSocket();
-                string reply = socket.PostData("http://127.0.0.1/login", "u=1", "utf-8", "c=3");
-                Assert.EndsWith("POST", reply);
+                string reply = socket.PostData("http://127.0.0.1/login", "user=张三&pw=2", "utf-8", "c=3");
+                Assert.EndsWith("POST" + page, reply);
                 Assert.Contains("COOKIE: c=3", server.Requests[0]);
-                Assert.EndsWith("u=1", server.Requests[0]);
-                Assert.Equal("a=1;b=2;", socket.GetCookies(reply, out string location));
+                Assert.Contains("CONTENT-LENGTH: 16", server.Requests[0]);
+                Assert.Equal("a=1;b=2;x=1;", socket.GetCookies(reply, out string location));
                 Assert.Equal("/next", location);
 
-                Assert.EndsWith("GET", socket.GetPage("http://127.0.0.1/page?x=1", "a=1;", "utf-8"));
+                Assert.EndsWith("GET" + page, socket.GetPage("http://127.0.0.1/page?x=1", "a=1;", "utf-8"));
                 Assert.StartsWith("GET /page?x=1 HTTP/1.1", server.Requests[1]);
                 Assert.Contains("COOKIE: a=1;", server.Requests[1]);
             }
@@ -102,14 +108,11 @@ namespace backlink.Tests
         [Fact]
         public void PingPrintsSuccessOrFalseFromTheReply()
         {
-            string seen = ThroughProxy(r => LoopbackServer.Reply("", Encoding.UTF8.GetBytes("<methodResponse><boolean>1</boolean></methodResponse>")),
-                () => Printed(() => new Ping().postToPing()));
-            Assert.StartsWith("SUCCESS", seen);
+            int calls = 0;
+            string seen = ThroughProxy(r => LoopbackServer.Reply("", Encoding.UTF8.GetBytes(++calls == 2 ? "<r><boolean>0</boolean></r>" : "<methodResponse><boolean>1</boolean></methodResponse>")),
+                () => Printed(() => { for (int i = 0; i < 3; i++) new Ping().postToPing(); }));
+            Assert.StartsWith(string.Join(Environment.NewLine, "SUCCESS: ", "FALSE: ", "SUCCESS: ", "|"), seen);
             Assert.Contains("<methodName>weblogUpdates.ping</methodName>", seen);
-
-            seen = ThroughProxy(r => LoopbackServer.Reply("", Encoding.UTF8.GetBytes("<r><boolean>0</boolean></r>")),
-                () => Printed(() => new Ping().postToPing()));
-            Assert.StartsWith("FALSE", seen);
         }
 
         [Fact]

@@ -48,6 +48,8 @@ namespace backlink.Tests
             string mail = pop.Retrieve("2", "backlink", true);
             Assert.Contains("Subject: register backlink", mail);
             Assert.Contains("code 1234", mail);
+            Assert.DoesNotContain("+OK", mail);
+            Assert.Equal("", pop.Retrieve("9", "backlink"));
             pop.Disconnect();
             Assert.Equal(1, Count());
         }
