@@ -25,7 +25,8 @@ namespace update
         /// <param name="URL">文件的URL（包括文件路径和文件本身）</param>
 
         /// <param name="filename">本地的文件名，包括路径和文件名</param>
-        public void DownloadFile(string URL, string filename,IProgress ipro)
+        /// <returns>true once the package is downloaded and unzipped; false when a step failed</returns>
+        public bool DownloadFile(string URL, string filename,IProgress ipro)
         {
             try
             {
@@ -36,24 +37,28 @@ namespace update
                     Directory.CreateDirectory(filepath);
                 }
                 HttpWebRequest Myrq = (HttpWebRequest)HttpWebRequest.Create(URL);
-                HttpWebResponse myrp = (HttpWebResponse)Myrq.GetResponse();
-                long totalBytes = myrp.ContentLength;
-                ipro.getMax = (int)totalBytes;
-                Stream st = myrp.GetResponseStream();
-                Stream so = new FileStream(filename, System.IO.FileMode.Create);
-                byte[] by = new byte[1024];
-                int osize = st.Read(by, 0, (int)by.Length);//下载文件
-                while (osize > 0)
+                using (HttpWebResponse myrp = (HttpWebResponse)Myrq.GetResponse())
                 {
-                    ipro.getValue += osize;
+                    long totalBytes = myrp.ContentLength;
+                    ipro.getMax = (int)totalBytes;
+                    using (Stream st = myrp.GetResponseStream())
+                    using (Stream so = new FileStream(filename, System.IO.FileMode.Create))
+                    {
+                        byte[] by = new byte[1024];
+                        int osize = st.Read(by, 0, (int)by.Length);//下载文件
+                        while (osize > 0)
+                        {
+                            ipro.getValue += osize;
 
-                    Application.DoEvents();
-                    so.Write(by, 0, osize);
-                    osize = st.Read(by, 0, (int)by.Length);
-                    Application.DoEvents();
+                            Application.DoEvents();
+                            so.Write(by, 0, osize);
+                            osize = st.Read(by, 0, (int)by.Length);
+                            Application.DoEvents();
+                        }
+                        so.Close();
+                        st.Close();
+                    }
                 }
-                so.Close();
-                st.Close();
 
                 //删除目录不是升级文件，其他文件全部删除
                 FileInfo fi = new FileInfo(filename);//目录
@@ -68,11 +73,13 @@ namespace update
 
                 //解压ZIP更新包文件
                 UnZipClass.getInstance.UnZip(filename,null);
+                return true;
             }
             catch (Exception ex)
             {
                 WriteLog.CreateLog(ex);
             }
+            return false;
         }
     }
 }

@@ -85,8 +85,7 @@ namespace update
 
         private void begin()
         {
-            Download.getInstance.DownloadFile(url, filename, pro);
-            _flag = true;         
+            _flag = Download.getInstance.DownloadFile(url, filename, pro);
         }
 
         public void refresh()

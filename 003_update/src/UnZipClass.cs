@@ -31,50 +31,57 @@ namespace update
         public void UnZip(string zipFile, string path = null)
         {
             //读取压缩文件(zip文件),准备解压缩
-            ZipInputStream s = new ZipInputStream(File.OpenRead(zipFile));
-
-            if (string.IsNullOrEmpty(path))
+            using (ZipInputStream s = new ZipInputStream(File.OpenRead(zipFile)))
             {
-                path = Path.GetDirectoryName(Path.GetFullPath(zipFile));
-            }
-
-            ZipEntry theEntry;
-
-            while ((theEntry = s.GetNextEntry()) != null)
-            {
-               
-                string directoryName = path;
-                string fileName = Path.GetFileName(theEntry.Name);
-
-                //生成解压目录
-                Directory.CreateDirectory(directoryName);
-
-                if (fileName != String.Empty)
+                if (string.IsNullOrEmpty(path))
                 {
-                    //解压文件到指定的目录
-                    string targetFile = string.Format(@"{0}\{1}", directoryName, theEntry.Name);
-                    Directory.CreateDirectory(Path.GetDirectoryName(targetFile));
-                    FileStream streamWriter = File.Create(targetFile);
+                    path = Path.GetDirectoryName(Path.GetFullPath(zipFile));
+                }
 
-                    int size = 2048;
-                    byte[] data = new byte[2048];
-                    while (true)
+                ZipEntry theEntry;
+
+                while ((theEntry = s.GetNextEntry()) != null)
+                {
+
+                    string directoryName = path;
+                    string fileName = Path.GetFileName(theEntry.Name);
+
+                    //生成解压目录
+                    Directory.CreateDirectory(directoryName);
+
+                    if (fileName != String.Empty)
                     {
-                        size = s.Read(data, 0, data.Length);
-                        if (size > 0)
+                        //解压文件到指定的目录
+                        // An entry whose path leads out of that folder is refused.
+                        string targetFile = Path.GetFullPath(Path.Combine(directoryName, theEntry.Name));
+                        if (!targetFile.StartsWith(Path.GetFullPath(directoryName).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar))
                         {
-                            streamWriter.Write(data, 0, size);
+                            throw new InvalidDataException("Entry outside the target folder: " + theEntry.Name);
                         }
-                        else
+                        Directory.CreateDirectory(Path.GetDirectoryName(targetFile));
+                        using (FileStream streamWriter = File.Create(targetFile))
                         {
-                            break;
+                            int size = 2048;
+                            byte[] data = new byte[2048];
+                            while (true)
+                            {
+                                size = s.Read(data, 0, data.Length);
+                                if (size > 0)
+                                {
+                                    streamWriter.Write(data, 0, size);
+                                }
+                                else
+                                {
+                                    break;
+                                }
+                            }
+
+                            streamWriter.Close();
                         }
                     }
-
-                    streamWriter.Close();
                 }
+                s.Close();
             }
-            s.Close();
         }
     }
 }

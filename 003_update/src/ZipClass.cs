@@ -25,33 +25,35 @@ namespace update
                 throw new FileNotFoundException("The specified file " + FileToZip + " could not be found. Zipping aborderd");
             }
 
-            FileStream StreamToZip = new FileStream(FileToZip, FileMode.Open, FileAccess.Read);
-            FileStream ZipFile = File.Create(ZipedFile);
-            ZipOutputStream ZipStream = new ZipOutputStream(ZipFile);
-            ZipEntry ZipEntry = new ZipEntry("ZippedFile");
-            ZipStream.PutNextEntry(ZipEntry);
-
-            ZipStream.SetLevel(CompressionLevel);
-            byte[] buffer = new byte[BlockSize];
-            int sizeRead = StreamToZip.Read(buffer, 0, buffer.Length);
-            ZipStream.Write(buffer, 0, sizeRead);
-            try
+            using (FileStream StreamToZip = new FileStream(FileToZip, FileMode.Open, FileAccess.Read))
+            using (FileStream ZipFile = File.Create(ZipedFile))
+            using (ZipOutputStream ZipStream = new ZipOutputStream(ZipFile))
             {
-                while (sizeRead < StreamToZip.Length)
+                ZipEntry ZipEntry = new ZipEntry("ZippedFile");
+                ZipStream.PutNextEntry(ZipEntry);
+
+                ZipStream.SetLevel(CompressionLevel);
+                byte[] buffer = new byte[BlockSize];
+                int sizeRead = StreamToZip.Read(buffer, 0, buffer.Length);
+                ZipStream.Write(buffer, 0, sizeRead);
+                try
                 {
-                    int sizeRead2 = StreamToZip.Read(buffer, 0, buffer.Length);
-                    ZipStream.Write(buffer, 0, sizeRead2);
-                    sizeRead += sizeRead2;
+                    while (sizeRead < StreamToZip.Length)
+                    {
+                        int sizeRead2 = StreamToZip.Read(buffer, 0, buffer.Length);
+                        ZipStream.Write(buffer, 0, sizeRead2);
+                        sizeRead += sizeRead2;
+                    }
                 }
-            }
-            catch (Exception ex)
-            {
-                throw ex;
-            }
+                catch (Exception ex)
+                {
+                    throw ex;
+                }
 
-            ZipStream.Finish();
-            ZipStream.Close();
-            StreamToZip.Close();
+                ZipStream.Finish();
+                ZipStream.Close();
+                StreamToZip.Close();
+            }
         }
 
         public void ZipFileMain(string[] args)
@@ -62,34 +64,36 @@ namespace update
 
             Crc32 crc32 = new Crc32();
             //ZipOutputStream类实现了流压缩格式下文件的压缩功能
-            ZipOutputStream s = new ZipOutputStream(File.Create(args[1]));
-
-            s.SetLevel(6); // 压缩质量和压缩速度的平衡点
-            foreach (string file in filenames)
+            using (ZipOutputStream s = new ZipOutputStream(File.Create(args[1])))
             {
-                //代开文件
-                FileStream fs = File.OpenRead(file);
+                s.SetLevel(6); // 压缩质量和压缩速度的平衡点
+                foreach (string file in filenames)
+                {
+                    //代开文件
+                    using (FileStream fs = File.OpenRead(file))
+                    {
+                        //把文件中的内容，都读到二进制流中。
+                        byte[] buffer = new byte[fs.Length];
+                        fs.Read(buffer, 0, buffer.Length);
 
-                //把文件中的内容，都读到二进制流中。
-                byte[] buffer = new byte[fs.Length];
-                fs.Read(buffer, 0, buffer.Length);
+                        //ZipEntry对象是包内一个压缩文件的快照
+                        ZipEntry entry = new ZipEntry(Path.GetFileName(file));
+                        entry.DateTime = DateTime.Now;
+                        entry.Size = fs.Length;
+                        fs.Close();
 
-                //ZipEntry对象是包内一个压缩文件的快照
-                ZipEntry entry = new ZipEntry(file);
-                entry.DateTime = DateTime.Now;
-                entry.Size = fs.Length;
-                fs.Close();
+                        crc32.Reset();
+                        crc32.Update(buffer);
+                        entry.Crc = crc32.Value;
 
-                crc32.Reset();
-                crc32.Update(buffer);
-                entry.Crc = crc32.Value;
-
-                //准备写入目标文件流
-                s.PutNextEntry(entry);
-                s.Write(buffer, 0, buffer.Length);
+                        //准备写入目标文件流
+                        s.PutNextEntry(entry);
+                        s.Write(buffer, 0, buffer.Length);
+                    }
+                }
+                s.Finish();
+                s.Close();
             }
-            s.Finish();
-            s.Close();
         }
     }
 }

@@ -43,16 +43,22 @@ namespace backlink.Tests
             File.WriteAllText(Path.Combine(dir, "update", "old.txt"), "old");
             File.WriteAllText(Path.Combine(dir, "backlink.exe"), "program");
             IWebProxy proxy = WebRequest.DefaultWebProxy;
-            using (var server = new LoopbackServer(r => LoopbackServer.Reply("", package)))
+            int calls = 0;
+            using (var server = new LoopbackServer(r => ++calls == 1 ? Encoding.ASCII.GetBytes("HTTP/1.1 404 Not Found\r\nContent-Length: 0\r\nConnection: close\r\n\r\n") : LoopbackServer.Reply("", package)))
             {
                 Environment.CurrentDirectory = dir;
                 WebRequest.DefaultWebProxy = new WebProxy(server.Url);
                 try
                 {
-                    // the window's own address and file name
+                    // the window's own address and file name; a failed download is no success
+                    MethodInfo begin = typeof(ProgressForm).GetMethod("begin", BindingFlags.NonPublic | BindingFlags.Instance);
+                    FieldInfo flag = typeof(ProgressForm).GetField("_flag", BindingFlags.NonPublic | BindingFlags.Instance);
                     using (var form = new ProgressForm())
                     {
-                        typeof(ProgressForm).GetMethod("begin", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+                        begin.Invoke(form, null);
+                        Assert.False((bool)flag.GetValue(form));
+                        begin.Invoke(form, null);
+                        Assert.True((bool)flag.GetValue(form));
                         Assert.Equal("进度 100%", form.Controls[0].Text);
                     }
                 }
@@ -82,7 +88,13 @@ namespace backlink.Tests
                 Directory.Delete("pkg", true);
 
                 UnZipClass.getInstance.UnZip("one.zip", "out");
-                UnZipClass.getInstance.UnZip("folder.zip");
+                UnZipClass.getInstance.UnZip("folder.zip", "pkg");
+
+                // an entry whose name climbs out of the target folder is refused
+                using (var s = new ZipOutputStream(File.Create("up.zip")))
+                    s.PutNextEntry(new ZipEntry("../up.txt"));
+                Assert.ThrowsAny<Exception>(() => UnZipClass.getInstance.UnZip("up.zip", "in"));
+                Assert.False(File.Exists(Path.Combine(dir, "up.txt")));
             }
             finally { Environment.CurrentDirectory = old; }
             Assert.Equal(new string('b', 5000), File.ReadAllText(Path.Combine(dir, "out", "ZippedFile")));

@@ -27,22 +27,22 @@ namespace update.DataBase
 
             string sql = string.Format(@"select count(*) from sqlite_master where type='table' and name='{0}'", tbName.Trim().Replace("'", "''"));
 
-            SQLiteConnection sqlCon = SQLiteHelper.getConn(SQLiteHelper.ConnectionString);
-
-            SQLiteDataReader dr = SQLiteHelper.ExecuteReader(sqlCon, sql, new object[0]);
-
-            if (dr.HasRows)
+            using (SQLiteConnection sqlCon = SQLiteHelper.getConn(SQLiteHelper.ConnectionString))
+            using (SQLiteDataReader dr = SQLiteHelper.ExecuteReader(sqlCon, sql, new object[0]))
             {
-                while (dr.Read())
+                if (dr.HasRows)
                 {
-                    flag = dr.IsDBNull(0) ? 0 : dr.GetInt32(0);
-                    if (flag > 0)
+                    while (dr.Read())
                     {
-                        return true;
+                        flag = dr.IsDBNull(0) ? 0 : dr.GetInt32(0);
+                        if (flag > 0)
+                        {
+                            return true;
+                        }
                     }
                 }
+                sqlCon.Close();
             }
-            sqlCon.Close();
 
             return false;
         }
@@ -101,12 +101,13 @@ namespace update.DataBase
 
             bool flag = false;
 
-            SQLiteConnection sqlCon = SQLiteHelper.getConn(SQLiteHelper.ConnectionString);
-
-            SQLiteDataReader dr = SQLiteHelper.ExecuteReader(sqlCon, sql, new object[0]);
-            if (dr.HasRows)
+            using (SQLiteConnection sqlCon = SQLiteHelper.getConn(SQLiteHelper.ConnectionString))
+            using (SQLiteDataReader dr = SQLiteHelper.ExecuteReader(sqlCon, sql, new object[0]))
             {
-                flag = true;
+                if (dr.HasRows)
+                {
+                    flag = true;
+                }
             }
             return flag;
         }
