@@ -95,9 +95,10 @@ namespace backlink.net
             }
             catch (Exception ex)
             {
-                // On failure, including an HTTP error status, the error is logged and the
-                // container is still returned with whatever cookies it already held.
+                // On failure, including an HTTP error status, the error is logged, an error reply
+                // is closed, and the container is still returned with whatever cookies it already held.
                 backlink.Utility.WriteLog.CreateLog(ex);
+                if (ex is WebException we && we.Response != null) { we.Response.Close(); }
             }
             return cookieContainer;
         }
@@ -150,8 +151,9 @@ namespace backlink.net
                 backlink.Utility.WriteLog.CreateLog(ex);
                 if (getRequest != null) { getRequest.Abort(); }
                 if (getResponse != null) { getResponse.Close(); }
+                if (ex is WebException we && we.Response != null) { we.Response.Close(); }
                 // Any failure, including an HTTP error status, returns an empty string after the
-                // error is logged and the request and response are released.
+                // error is logged and the request and response, or the error reply, are released.
                 return string.Empty;
             }
         }

@@ -106,7 +106,7 @@ public class HttpSendData
 		ASCIIEncoding encoding;
 		byte[] buffer;
 		Stream stream;
-		HttpWebResponse hwresponse;
+		HttpWebResponse hwresponse = null;
 		StreamReader sr;
 		string result;
 		try
@@ -149,6 +149,11 @@ public class HttpSendData
 		}
 		catch (Exception)
 		{
+			// A response already received is closed, which also releases its connection.
+			if (hwresponse != null)
+			{
+				hwresponse.Close();
+			}
 			return "";
 		}
 		return result;

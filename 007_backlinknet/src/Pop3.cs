@@ -73,7 +73,11 @@ namespace backlink.net
                 catch (Exception e)
                 {
                     WriteLog.CreateLog(e);
+                    // The failed connection is closed; after the third failure the error goes
+                    // on to the caller.
+                    if (Client != null) { Client.Close(); }
                     Client = null;
+                    if (count == 0) { throw; }
                     Thread.Sleep(3000);
                     continue;
                 }

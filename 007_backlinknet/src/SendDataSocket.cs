@@ -79,17 +79,20 @@ CONNECTION: Close
             strHead = string.Format(strHead, uri.PathAndQuery, uri.Host, Encoding.GetEncoding(encoding).GetByteCount(postString), cookies, postString);
             var buff = Encoding.GetEncoding(encoding).GetBytes(strHead);
             //客户端发送HTTP请求
-            Socket MyClientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-            // The port is always 80, whatever scheme or port the URL carries.
-            MyClientSocket.Connect(uri.Host, 80);
-            if (!MyClientSocket.Connected)
+            // The socket is closed on every path, also when Send times out.
+            using (Socket MyClientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
             {
-                message = "Connect failed!";
+                // The port is always 80, whatever scheme or port the URL carries.
+                MyClientSocket.Connect(uri.Host, 80);
+                if (!MyClientSocket.Connected)
+                {
+                    message = "Connect failed!";
+                }
+                Send(MyClientSocket, buff, 0, buff.Length, 10000);
+                // The reply is decoded with the same code page that encoded the request, and Recv
+                // closes the socket.
+                message = Recv(MyClientSocket, Encoding.GetEncoding(encoding));
             }
-            Send(MyClientSocket, buff, 0, buff.Length, 10000);
-            // The reply is decoded with the same code page that encoded the request, and Recv
-            // closes the socket.
-            message = Recv(MyClientSocket, Encoding.GetEncoding(encoding));
 
             return message;
         }
@@ -108,16 +111,13 @@ CONNECTION: Close
 
             try
             {
-                // The short sleep before the first blocking Receive, and the 300 ms pause before
-                // each later read, give more of the reply time to arrive. Reading stops as soon as
-                // Available reports nothing buffered, so any part of the reply that arrives after
-                // a pause is not read.
+                // The request asks the server to close the connection after its reply, so
+                // reading goes on until Receive returns 0, however late a part of the reply comes.
                 Thread.Sleep(50);
                 int count = sock.Receive(buffer); //default recv 
                 received.Write(buffer, 0, count);
-                while (sock.Available > 0)
+                while (count > 0)
                 {
-                    Thread.Sleep(300);//wait for remain data for arrive 
                     Array.Clear(buffer, 0, buffer.Length);
                     count = sock.Receive(buffer); //default recv
                     received.Write(buffer, 0, count);
@@ -182,44 +182,47 @@ CONNECTION: Close
             string remoteHtml = string.Empty;
             var hostEntry = Dns.GetHostEntry(uri.Host);
             //客户端发送HTTP请求
-            Socket MyClientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-            try
+            using (Socket MyClientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
             {
-                MyClientSocket.Connect(uri.Host, 80);
-            }
-            catch (Exception ex)
-            {
-                backlink.Utility.WriteLog.CreateLog(ex);
-            }
-            // Each header line ends in CRLF, and the cookie header is added only when cookies is
-            // non-empty.
-            string strHead = @"GET " + uri.PathAndQuery;
-            strHead += " HTTP/1.1\r\n";
-            strHead += "ACCEPT: text/html, application/xhtml+xml, */*\r\n";
-            strHead += "USER-AGENT: Mozilla/5.0\r\n";
-            strHead += "CONTENT-TYPE: application/x-www-form-urlencoded\r\n";
-            strHead += "HOST: " + uri.Host + "\r\n";
-            strHead += "Connection: Keep-Alive\r\n";
-            if (!string.IsNullOrEmpty(cookies))
-            {
-                strHead += "COOKIE: " + cookies + "\r\n";
-            }
-            strHead += "\r\n";
-            byte[] buff = Encoding.GetEncoding(encoding).GetBytes(strHead);
-            MyClientSocket.Send(buff);
+                try
+                {
+                    MyClientSocket.Connect(uri.Host, 80);
+                }
+                catch (Exception ex)
+                {
+                    // A failed connect is logged and thrown on to the caller.
+                    backlink.Utility.WriteLog.CreateLog(ex);
+                    throw;
+                }
+                // Each header line ends in CRLF, and the cookie header is added only when cookies is
+                // non-empty. The server is asked to close the connection after its reply.
+                string strHead = @"GET " + uri.PathAndQuery;
+                strHead += " HTTP/1.1\r\n";
+                strHead += "ACCEPT: text/html, application/xhtml+xml, */*\r\n";
+                strHead += "USER-AGENT: Mozilla/5.0\r\n";
+                strHead += "CONTENT-TYPE: application/x-www-form-urlencoded\r\n";
+                strHead += "HOST: " + uri.Host + "\r\n";
+                strHead += "Connection: Close\r\n";
+                if (!string.IsNullOrEmpty(cookies))
+                {
+                    strHead += "COOKIE: " + cookies + "\r\n";
+                }
+                strHead += "\r\n";
+                byte[] buff = Encoding.GetEncoding(encoding).GetBytes(strHead);
+                MyClientSocket.Send(buff);
 
-            // Reads 1 KB at a time and appends until Receive returns 0, which happens only when
-            // the server closes the connection, so the call blocks for as long as the connection
-            // stays open. The bytes are decoded once at the end.
-            int num = -1;
-            Byte[] buffer = new byte[1024 * 1];
-            var received = new System.IO.MemoryStream();
-            do
-            {
-                num = MyClientSocket.Receive(buffer);
-                received.Write(buffer, 0, num);
-            } while (num != 0);
-            remoteHtml = Encoding.GetEncoding(encoding).GetString(received.ToArray());
+                // Reads 1 KB at a time and appends until Receive returns 0, which happens when the
+                // server closes the connection after its reply. The bytes are decoded once at the end.
+                int num = -1;
+                Byte[] buffer = new byte[1024 * 1];
+                var received = new System.IO.MemoryStream();
+                do
+                {
+                    num = MyClientSocket.Receive(buffer);
+                    received.Write(buffer, 0, num);
+                } while (num != 0);
+                remoteHtml = Encoding.GetEncoding(encoding).GetString(received.ToArray());
+            }
             return remoteHtml;
         }
     }

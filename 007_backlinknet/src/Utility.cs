@@ -24,7 +24,7 @@ namespace backlink.net
         {
             string s = "";
 
-            if (!string.IsNullOrEmpty(url))
+            if (!string.IsNullOrEmpty(url) && url.Contains("/"))
             {
                 s = url.Remove(url.LastIndexOf('/'));//获取字符在此实例中的最后一个匹配项的从零开始的索引。
             }

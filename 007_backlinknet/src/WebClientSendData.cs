@@ -1,6 +1,6 @@
 /*
- * Downloads a fixed URL as raw bytes, treats those bytes as a gzip stream and unpacks them, then
- * returns the result decoded as code page 936 text.
+ * Downloads a fixed URL as raw bytes, asking the server for gzip, treats those bytes as a gzip
+ * stream and unpacks them, then returns the result decoded as code page 936 text.
  */
 using System.Linq;
 using System.Text;
@@ -21,7 +21,7 @@ namespace backlink.net
         public string send()
         {
             var wc = new WebClient();
-            wc.Headers.Add("content-typein", "gzip");
+            wc.Headers.Add(HttpRequestHeader.AcceptEncoding, "gzip");
             var url = @"http://www.googe.cn";
             var data = wc.DownloadData(url);
             var web8 = Encoding.GetEncoding(936).GetString(data);

@@ -19,12 +19,14 @@ namespace backlink.net
             try
             {
                 var request = (HttpWebRequest)WebRequest.Create(url);
-                var response = (HttpWebResponse)request.GetResponse();
-                var sr =
-                    new StreamReader(response.GetResponseStream(), Encoding.GetEncoding("gb2312"));
-                var str = sr.ReadToEnd();
-                sr.Close();
-                return str;
+                using (var response = (HttpWebResponse)request.GetResponse())
+                {
+                    var sr =
+                        new StreamReader(response.GetResponseStream(), Encoding.GetEncoding("gb2312"));
+                    var str = sr.ReadToEnd();
+                    sr.Close();
+                    return str;
+                }
             }
             catch (Exception)
             {

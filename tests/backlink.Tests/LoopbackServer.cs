@@ -12,7 +12,9 @@ namespace backlink.Tests
 {
     /// <summary>
     /// An HTTP server on 127.0.0.1 that answers each request with the reply the test gives, then
-    /// closes the connection, and keeps the requests it read.
+    /// closes the connection, and keeps the requests it read. A slow one sends the reply's second
+    /// half a second after its first, and then, unless the request asked it to close, keeps the
+    /// connection open until the client closes it.
     /// </summary>
     public sealed class LoopbackServer : IDisposable
     {
@@ -21,8 +23,11 @@ namespace backlink.Tests
         public int Port { get { return ((IPEndPoint)listener.LocalEndpoint).Port; } }
         public string Url { get { return "http://127.0.0.1:" + Port + "/"; } }
 
-        public LoopbackServer(Func<string, byte[]> reply, int port = 0)
+        private readonly bool slow;
+
+        public LoopbackServer(Func<string, byte[]> reply, int port = 0, bool slow = false)
         {
+            this.slow = slow;
             listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
             Task.Run(() => Serve(reply));
@@ -49,7 +54,13 @@ namespace backlink.Tests
                         string request = ReadRequest(stream);
                         lock (Requests) Requests.Add(request);
                         byte[] answer = reply(request);
-                        stream.Write(answer, 0, answer.Length);
+                        int half = slow ? answer.Length / 2 : answer.Length;
+                        stream.Write(answer, 0, half);
+                        if (!slow) continue;
+                        System.Threading.Thread.Sleep(1000);
+                        stream.Write(answer, half, answer.Length - half);
+                        if (!System.Text.RegularExpressions.Regex.IsMatch(request, @"(?im)^connection:\s*close"))
+                            while (stream.Read(new byte[1024], 0, 1024) > 0) { }
                     }
                 }
             }

@@ -66,10 +66,11 @@ namespace backlink.Tests
         [Fact]
         public void SocketPostsAndGetsOnPort80AndReadsCookies()
         {
-            // over 1 KB of three-byte characters, so that some fall across two reads
+            // over 1 KB of three-byte characters, so that some fall across two reads, its second
+            // half a second late, from a server that keeps the connection open unless asked not to
             string page = new string('页', 800);
             using (var server = new LoopbackServer(r => Encoding.UTF8.GetBytes(
-                "HTTP/1.1 302 Found\r\nSet-Cookie: a=1; path=/\r\nSet-Cookie: b=2; path=/\r\nSet-Cookie: x=1\r\nLocation: /next\r\n\r\n" + r.Split(' ')[0] + page), 80))
+                "HTTP/1.1 302 Found\r\nSet-Cookie: a=1; path=/\r\nSet-Cookie: b=2; path=/\r\nSet-Cookie: x=1\r\nLocation: /next\r\n\r\n" + r.Split(' ')[0] + page), 80, slow: true))
             {
                 var socket = new SendDataSocket();
                 string reply = socket.PostData("http://127.0.0.1/login", "user=张三&pw=2", "utf-8", "c=3");
@@ -79,7 +80,9 @@ namespace backlink.Tests
                 Assert.Equal("a=1;b=2;x=1;", socket.GetCookies(reply, out string location));
                 Assert.Equal("/next", location);
 
-                Assert.EndsWith("GET" + page, socket.GetPage("http://127.0.0.1/page?x=1", "a=1;", "utf-8"));
+                var get = System.Threading.Tasks.Task.Run(() => socket.GetPage("http://127.0.0.1/page?x=1", "a=1;", "utf-8"));
+                Assert.True(get.Wait(10000));
+                Assert.EndsWith("GET" + page, get.Result);
                 Assert.StartsWith("GET /page?x=1 HTTP/1.1", server.Requests[1]);
                 Assert.Contains("COOKIE: a=1;", server.Requests[1]);
             }
@@ -127,7 +130,8 @@ namespace backlink.Tests
                 byte[] text = Encoding.GetEncoding(936).GetBytes("中文网页");
                 gz.Write(text, 0, text.Length);
             }
-            seen = ThroughProxy(r => LoopbackServer.Reply("", zipped.ToArray()), () => new WebClientSendData().send());
+            // the server compresses only when asked to
+            seen = ThroughProxy(r => LoopbackServer.Reply("", r.Contains("Accept-Encoding: gzip") ? zipped.ToArray() : Encoding.GetEncoding(936).GetBytes("中文网页")), () => new WebClientSendData().send());
             Assert.StartsWith("中文网页|", seen);
         }
 

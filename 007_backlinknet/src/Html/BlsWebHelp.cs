@@ -141,7 +141,7 @@ namespace backlink.net.Html
 			BlsHtmlHeader hinfo = BlsHtmlHeader.getInstance(url, _cookie, StringTable.Get(1062));
 			if (hinfo != null)
 			{
-				hinfo.AllowAutoRedirect = true;
+				hinfo.AllowAutoRedirect = AllowAutoRedirect;
 				return this.createRequest(hinfo);
 			}
 			return null;
@@ -173,10 +173,14 @@ namespace backlink.net.Html
 				// writes must separate its parts with this same boundary.
 				hinfo.contentType = StringTable.Get(1166) + boundary;
 				HttpWebRequest hwRequest = this.createRequest(hinfo);
+				// A null from createRequest is handed back as null, as the other builders do.
+				if (hwRequest == null)
+				{
+					return null;
+				}
 				hwRequest.Accept = StringTable.Get(1230);
-				// This builder uses the result of createRequest directly, so a null from it
-				// surfaces as an exception to the caller. The Accept-Encoding value added in
-				// createRequest is removed before a new one is added.
+				// The Accept-Encoding value added in createRequest is removed before a new one is
+				// added.
 				hwRequest.Headers.Remove(HttpRequestHeader.AcceptEncoding);
 				hwRequest.Headers.Add(HttpRequestHeader.AcceptEncoding, StringTable.Get(1776));
 				hwRequest.Headers.Add(HttpRequestHeader.AcceptLanguage, StringTable.Get(1806));

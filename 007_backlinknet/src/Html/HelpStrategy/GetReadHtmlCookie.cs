@@ -15,11 +15,13 @@ namespace backlink.net.Html.HelpStrategy
         {
             hwrequest = webHelp.CreateReauestGet(url,cookie);
             hwresponse = webHelp.CreateResponse(hwrequest);
+            // The Set-Cookie header is taken before ReadHtml and Close close the response.
+            string setCookie = hwresponse != null ? hwresponse.Headers[System.Net.HttpResponseHeader.SetCookie] : null;
             string html = webHelp.ReadHtml(hwresponse);
             if (hwresponse != null)
             {
                 Close();
-                return createData(html, hwresponse.Headers[System.Net.HttpResponseHeader.SetCookie]);
+                return createData(html, setCookie);
             }
 
             Close();

@@ -31,6 +31,7 @@ namespace backlink.net.Html.HelpStrategy
 
             html = webHelp.ReadHtml(hwresponse);
 
+            Close();
             return createData(html, "");
         }
 

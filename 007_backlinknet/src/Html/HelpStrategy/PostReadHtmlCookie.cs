@@ -32,8 +32,11 @@ namespace backlink.net.Html.HelpStrategy
             if (hwresponse != null)
             {
                 // The raw Set-Cookie header is passed on as a single string, and it is null when
-                // the server sent none.
-                return createData(webHelp.ReadHtml(hwresponse), hwresponse.Headers[HttpResponseHeader.SetCookie]);
+                // the server sent none. It is taken before ReadHtml and Close close the response.
+                string setCookie = hwresponse.Headers[HttpResponseHeader.SetCookie];
+                var data = createData(webHelp.ReadHtml(hwresponse), setCookie);
+                Close();
+                return data;
             }
             return createData("", "");
         }

@@ -30,6 +30,7 @@ namespace backlink.net.Html.HelpStrategy
             hwresponse = webHelp.CreateResponse(hwrequest);
 
             html = webHelp.ReadHtml(hwresponse);
+            Close();
             return createData(html,"");
         }
 

@@ -30,6 +30,7 @@ namespace backlink.net.Html.HelpStrategy
 
             html = webHelp.ReadHtml(hwresponse);
 
+            Close();
             return createData(html,"");
         }
 

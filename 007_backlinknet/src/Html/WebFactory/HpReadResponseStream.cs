@@ -33,6 +33,11 @@ namespace backlink.net.Html.WebFactory
 				{
 					backlink.Utility.WriteLog.CreateLog(ex);
 				}
+				finally
+				{
+					// Also after a failed read, which leaves the stream and reader open.
+					hwResponse.Close();
+				}
 			}
 			return str;
 		}

@@ -34,14 +34,26 @@ namespace backlink.net.Html.WebFactory
 
                 if (reqState.responseStream != null)
                 {
-                    reqState.responseStream.Write(buffer, 0, len);
-                    reqState.responseStream.Close();
+                    try
+                    {
+                        reqState.responseStream.Write(buffer, 0, len);
+                    }
+                    finally
+                    {
+                        reqState.responseStream.Close();
+                    }
+                }
+                else
+                {
+                    // No request stream came, so no byte of the body was written.
+                    len = 0;
                 }
 
             }
             catch (Exception e)
             {
                 WriteLog.CreateLog(e);
+                len = 0;
             }
             return len;
         }
