@@ -37,6 +37,8 @@ namespace update
                 {
                     path = Path.GetDirectoryName(Path.GetFullPath(zipFile));
                 }
+                // Every file must land under this folder.
+                string root = Path.GetFullPath(path).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
 
                 ZipEntry theEntry;
 
@@ -54,7 +56,7 @@ namespace update
                         //解压文件到指定的目录
                         // An entry whose path leads out of that folder is refused.
                         string targetFile = Path.GetFullPath(Path.Combine(directoryName, theEntry.Name));
-                        if (!targetFile.StartsWith(Path.GetFullPath(directoryName).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar))
+                        if (!targetFile.StartsWith(root))
                         {
                             throw new InvalidDataException("Entry outside the target folder: " + theEntry.Name);
                         }
