@@ -93,7 +93,7 @@ namespace backlink.Tests
                 // an entry whose name climbs out of the target folder is refused
                 using (var s = new ZipOutputStream(File.Create("up.zip")))
                     s.PutNextEntry(new ZipEntry("../up.txt"));
-                Assert.ThrowsAny<Exception>(() => UnZipClass.getInstance.UnZip("up.zip", "in"));
+                Assert.Throws<InvalidDataException>(() => UnZipClass.getInstance.UnZip("up.zip", "in"));
                 Assert.False(File.Exists(Path.Combine(dir, "up.txt")));
             }
             finally { Environment.CurrentDirectory = old; }
