@@ -1,11 +1,9 @@
 using backlink.config;
 using backlink.Utility;
-using System.Runtime.CompilerServices;
 namespace backlink.data
 {
     public class KeyCharDataGroup : IDataAction<KeyCharGroup>
     {
-		[MethodImpl(MethodImplOptions.NoInlining)]
         public  KeyCharDataGroup()
 		{
             // Saves go to the key-char group file, while reads use DataSeting.ListKeyCharGroup
@@ -17,7 +15,6 @@ namespace backlink.data
 
     public class ProcessListGroup
     {
-	[MethodImpl(MethodImplOptions.NoInlining)]
 		public ProcessListGroup()
 		{
 		}

@@ -13,13 +13,11 @@ using System.Net;
 using System.Threading;
 using System.IO;
 using backlink.net.Html;
-using System.Runtime.CompilerServices;
 
 namespace backlink.net
 {
     public class HTMLHelper
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static CookieContainer strToCookie(string url, string mycookie)
         {
             // A null or empty input on either side gives null, not an empty container.
@@ -53,7 +51,6 @@ namespace backlink.net
         /// <param name="loginUrl"></param>
         /// <param name="postdata"></param>
         /// <param name="header"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static CookieContainer GetCooKie(string loginUrl, string postdata, HttpHeader header)
         {
             HttpWebRequest httpWebRequest = (null);
@@ -108,7 +105,6 @@ namespace backlink.net
         /// </summary>
         /// <param name="getUrl"></param>
         /// <param name="cookieContainer"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetHtml(string getUrl, CookieContainer cookieContainer, HttpHeader header)
         {
             // Every call waits one second before sending, which spaces out repeated fetches.

@@ -3,7 +3,6 @@
  * default, so the strings are null and maxTry is 0 until the caller assigns them.
  */
 using System.Net;
-using System.Runtime.CompilerServices;
 
 namespace backlink.net
 {
@@ -41,9 +40,7 @@ namespace backlink.net
         public string contentType
         {
             // Sent as the Content-Type by both GetCooKie and GetHtml.
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return _contentType; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { _contentType = value; }
         }
         /// <summary>
@@ -52,9 +49,7 @@ namespace backlink.net
         public string accept
         {
             // Read only by GetHtml, which sends it as the Accept header.
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return _accept; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { _accept = value; }
         }
         /// <summary>
@@ -63,9 +58,7 @@ namespace backlink.net
         public string userAgent
         {
             // Read only by GetHtml; GetCooKie sets no user agent of its own.
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return _userAgent; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { _userAgent = value; }
         }
         /// <summary>
@@ -74,9 +67,7 @@ namespace backlink.net
         public string method
         {
             // Read only by GetCooKie, since GetHtml always sends GET.
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return _method; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { _method = value; }
         }
         /// <summary>
@@ -87,9 +78,7 @@ namespace backlink.net
             // Becomes the ServicePoint connection limit in GetHtml and must be positive there,
             // because ConnectionLimit rejects zero or less. In that case GetHtml logs the error
             // and returns an empty string.
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return _maxTry; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { _maxTry = value; }
         }
         /// <summary>
@@ -99,9 +88,7 @@ namespace backlink.net
         {
             // Parsed by strToCookie only inside GetCooKie; GetHtml takes its cookies from the
             // container argument instead.
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return _cookies; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { _cookies = value; }
         }
     }

@@ -10,7 +10,6 @@ using System;
 using System.Net;
 using System.Text;
 using System.IO;
-using System.Runtime.CompilerServices;
 using interf = System.Text.RegularExpressions;
 using backlink.net.Html;
 using backlink.net;
@@ -22,19 +21,16 @@ public class HttpSendData
 
 	private string page;
 
-	[MethodImpl(MethodImplOptions.NoInlining)]
 	public string SendPostData(string url, string Postdata, string mycookie)
 	{
 		return SendPostData(url, StringTable.Get(0), StringTable.Get(10), StringTable.Get(56), StringTable.Get(126), StringTable.Get(260), Postdata, HTMLHelper.strToCookie(url, mycookie));
 	}
 
-	[MethodImpl(MethodImplOptions.NoInlining)]
 	public string SendPostData(string url, string Postdata, CookieContainer mycookie)
 	{
 		return SendPostData(url, StringTable.Get(272), StringTable.Get(282), StringTable.Get(328), StringTable.Get(398), StringTable.Get(532), Postdata, mycookie);
 	}
 
-	[MethodImpl(MethodImplOptions.NoInlining)]
 	public CookieContainer getPostCookie(string url, string postdata, string _cookies)
 	{
 		string strUrl = url;
@@ -49,7 +45,6 @@ public class HttpSendData
 		return HTMLHelper.GetCooKie(strUrl, PostData, header);
 	}
 
-	[MethodImpl(MethodImplOptions.NoInlining)]
 	public string SendGetData(string url, CookieContainer cc)
 	{
 		string strUrl = url;
@@ -68,12 +63,10 @@ public class HttpSendData
 	/// </summary>
 	public CookieCollection getCookie
 	{
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		get
 		{
 			return this.cookieCollection;
 		}
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
 			this.cookieCollection = value;
@@ -82,12 +75,10 @@ public class HttpSendData
 
 	public string htmlPage
 	{
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		get
 		{
 			return this.page;
 		}
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
 			this.page = value;
@@ -99,7 +90,6 @@ public class HttpSendData
 	/// fresh empty container is used, so no cookies are sent and any the response sets are
 	/// discarded with it.
 	/// </summary>
-	[MethodImpl(MethodImplOptions.NoInlining)]
 	public string SendPostData(string strUrl, string Accept, string Referer, string ContentType, string UserAgent, string Method, string PostData, CookieContainer cc = null)
 	{
 		HttpWebRequest hwrequest;

@@ -16,7 +16,6 @@ namespace backlink.net
 {
     public class Ping
     {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void postToPing()
         {
             try
@@ -59,7 +58,6 @@ namespace backlink.net
         /// GET HTML Ping
         /// </summary>
         /// <returns></returns>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private string GetHTML()
         {
             var html = new StringBuilder();
@@ -85,7 +83,6 @@ namespace backlink.net
         /// <param name="bGZip"></param>
         /// <param name="ssResponseEncoding"></param>
         /// <returns></returns>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private string PostToUrl(string url, string sPostData, string sContentType, string sReferer, bool bGZip, Encoding ssResponseEncoding)
         {
             ASCIIEncoding encoding = new ASCIIEncoding();

@@ -17,7 +17,6 @@ namespace backlink.net
 {
     public class SendDataSocket
     {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void Send(Socket socket, byte[] buffer, int offset, int size, int timeout)
         {
             // The deadline is checked before each send attempt against TickCount in milliseconds,
@@ -58,7 +57,6 @@ namespace backlink.net
         /// <param name="encoding"></param>
         /// <param name="cookies"></param>
         /// <returns></returns>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string PostData(string postURL, string postString, string encoding, string cookies)
         {
 
@@ -103,7 +101,6 @@ CONNECTION: Close
         /// <param name="sock"></param>
         /// <param name="encode"></param>
         /// <returns></returns>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string Recv(Socket sock, Encoding encode)
         {
             byte[] buffer = new byte[1024 * 1];
@@ -139,7 +136,6 @@ CONNECTION: Close
         /// </summary>
         /// <param name="html"></param>
         /// <returns></returns>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string GetCookies(string html, out string location)
         {
             StringBuilder cookies = new StringBuilder();
@@ -175,7 +171,6 @@ CONNECTION: Close
         /// <param name="url"></param>
         /// <param name="cookies"></param>
         /// <returns></returns>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string GetPage(string url, string cookies, string encoding)
         {
             Uri uri = new Uri(url);

@@ -3,14 +3,12 @@
  * to its Content-Transfer-Encoding and returns the decoded bodies in mailbox order.
  */
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using backlink.net.Interface;
 using backlink.net.Email;
 namespace backlink.net
 {
 	public class SmtPop3 : IPop
 	{
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string[] getMails(string Server, string user, string pwd)
 		{
 			List<string> mailBodys = new List<string>();

@@ -7,7 +7,6 @@
  */
 using System;
 using System.Net;
-using System.Runtime.CompilerServices;
 
 namespace backlink.net.Html
 {
@@ -55,7 +54,6 @@ namespace backlink.net.Html
         /// The constructor is private so that getInstance is the only way to get an instance, which
         /// means the defaults are always set.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private BlsHtmlHeader()
         {
         }
@@ -66,7 +64,6 @@ namespace backlink.net.Html
         /// <param name="_cookie">chuôi Cookie giả lập</param>
         /// <param name="_method">method POST|GET</param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static BlsHtmlHeader getInstance(string _url, string _cookie, string _method)
         {
             // A null or empty URL returns null, so callers must check the result. A URL made only
@@ -103,9 +100,7 @@ namespace backlink.net.Html
         public string contentType
         {
             // A plain pass-through with no validation, so null is accepted.
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return _contentType; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { _contentType = value; }
         }
         /// <summary>
@@ -113,9 +108,7 @@ namespace backlink.net.Html
         /// </summary>
         public string accept
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return _accept; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { _accept = value; }
         }
         /// <summary>
@@ -123,9 +116,7 @@ namespace backlink.net.Html
         /// </summary>
         public string userAgent
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return _userAgent; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { _userAgent = value; }
         }
         /// <summary>
@@ -134,9 +125,7 @@ namespace backlink.net.Html
         public string method
         {
             // Any string is accepted, including a lowercase or unknown verb.
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return _method; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { _method = value; }
         }
         /// <summary>
@@ -145,9 +134,7 @@ namespace backlink.net.Html
         public int maxTry
         {
             // There is no range check, so zero or negative counts are stored as given.
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return _maxTry; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { _maxTry = value; }
         }
         /// <summary>
@@ -155,9 +142,7 @@ namespace backlink.net.Html
         /// </summary>
         public string cookies
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return _cookies; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { _cookies = value; }
         }
 
@@ -168,9 +153,7 @@ namespace backlink.net.Html
         {
             // Unlike getInstance, this setter does not trim, so a value set here keeps any
             // surrounding spaces.
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return _uri; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { _uri = value; }
         }
         /// <summary>
@@ -179,9 +162,7 @@ namespace backlink.net.Html
         public bool AllowAutoRedirect
         {
             // Changing this after getInstance overrides the false default.
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return _allowAutoRedirect; }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set { _allowAutoRedirect = value; }
         }
         #endregion

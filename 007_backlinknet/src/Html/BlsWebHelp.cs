@@ -11,7 +11,6 @@ using System.IO;
 using System.Text;
 using System.Net;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using backlink.net.Html.WebFactory;
 namespace backlink.net.Html
 {
@@ -22,13 +21,11 @@ namespace backlink.net.Html
 		/// </summary>
 		private static object locker;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		static BlsWebHelp()
 		{
 			locker = new object();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private CookieCollection cookieStrToCollection(string cookies)
 		{
 			// A null or empty string gives a null collection rather than an empty one.
@@ -61,7 +58,6 @@ namespace backlink.net.Html
 			return collection;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string CookiesToStr(CookieCollection cc)
 		{
 			// A null collection gives an empty string. Otherwise each cookie is formatted with the
@@ -78,7 +74,6 @@ namespace backlink.net.Html
 			return strCookie.ToString();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void init()
 		{
 			// Runs on every request but changes settings only while the connection limit is below
@@ -95,7 +90,6 @@ namespace backlink.net.Html
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private HttpWebRequest createRequest(BlsHtmlHeader htmlInfo)
 		{
 			HttpWebRequest hwRequest = null;
@@ -129,13 +123,11 @@ namespace backlink.net.Html
 			return hwRequest;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public HttpWebRequest CreateReauestGet(string url, string _cookie = "")
 		{
 			return this.createRequest(BlsHtmlHeader.getInstance(url, _cookie, StringTable.Get(1052)));
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public HttpWebRequest CreateReauestGetAllowAutoRedirect(string url, bool AllowAutoRedirect, string _cookie = "")
 		{
 			BlsHtmlHeader hinfo = BlsHtmlHeader.getInstance(url, _cookie, StringTable.Get(1062));
@@ -147,7 +139,6 @@ namespace backlink.net.Html
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public HttpWebRequest CreateRequestPostOfUrlEncode(string url, string _cookie = "")
 		{
 			// The content type must be set on the header before createRequest, which copies it
@@ -162,7 +153,6 @@ namespace backlink.net.Html
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public HttpWebRequest CreateRequestPostOfMultipartData(string url, string boundary, string _cookie = "")
 		{
 			BlsHtmlHeader hinfo = BlsHtmlHeader.getInstance(url, _cookie, StringTable.Get(1154));
@@ -189,7 +179,6 @@ namespace backlink.net.Html
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public HttpWebRequest CreateReauestPostAllowAutoRedirect(string url, string _cookie = "")
 		{
 			BlsHtmlHeader hinfo = BlsHtmlHeader.getInstance(url, _cookie, StringTable.Get(1820));
@@ -201,13 +190,11 @@ namespace backlink.net.Html
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public HttpWebRequest CreateReauestPost(string url, string _cookie = "")
 		{
 			return this.createRequest(BlsHtmlHeader.getInstance(url, _cookie, StringTable.Get(1832)));
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public HttpWebResponse CreateResponse(HttpWebRequest webRequest)
 		{
 			// Blocks until the response arrives, up to 15 minutes, and returns null on error or
@@ -215,19 +202,16 @@ namespace backlink.net.Html
 			return HpResponse.getInstance.Create(webRequest);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string ReadHtml(HttpWebResponse httpWebResponse)
 		{
 			return HpReadResponseStream.getInstance.Read(httpWebResponse);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int WritePostData(HttpWebRequest request, string data)
 		{
 			return HpWritePostData.getInstance.Write(request, data);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static BlsWebHelp getInstance()
 		{
 			// Each call builds a new BlsWebHelp, so instances share only the static lock.

@@ -2,7 +2,6 @@
  * Abstract base for packages whose Name and Content are private, so derived classes cannot read or
  * set them.
  */
-using System.Runtime.CompilerServices;
 namespace backlink.net.Package
 {
 	public abstract class IPackage

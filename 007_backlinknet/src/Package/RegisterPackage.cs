@@ -3,7 +3,6 @@
  * null until set.
  */
 using backlink.net.Package;
-using System.Runtime.CompilerServices;
 namespace backlink.net.Package
 {
 	public class RegisterPackage : IPackage
@@ -14,12 +13,10 @@ namespace backlink.net.Package
 
 		public string getUrl
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return this.url;
 			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
 				this.url = value;
@@ -28,12 +25,10 @@ namespace backlink.net.Package
 
 		public string pageBody
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return this.body;
 			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
 				this.body = value;

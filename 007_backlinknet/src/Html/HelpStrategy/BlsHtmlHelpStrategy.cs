@@ -3,7 +3,6 @@
  * implements start: it stores its request and response in the protected fields, wraps a page and
  * cookie string with createData, then calls Close.
  */
-using System.Runtime.CompilerServices;
 using System.Net;
 namespace backlink.net.Html.HelpStrategy
 {
@@ -13,7 +12,6 @@ namespace backlink.net.Html.HelpStrategy
 		protected HttpWebResponse hwresponse;
 		protected BlsWebHelp webHelp;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected BlsHtmlHelpStrategy()
 		{
 			this.webHelp = BlsWebHelp.getInstance();
@@ -21,13 +19,11 @@ namespace backlink.net.Html.HelpStrategy
 
 		public abstract backlink.net.Interface.blsHtmlHelpData start(string url, string cookie = "");
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected backlink.net.Interface.blsHtmlHelpData createData(string page, string cookie)
 		{
 			return backlink.net.Interface.blsHtmlHelpData.getInstance(page, cookie);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected void Close()
 		{
 			if (this.hwresponse != null)

@@ -2,7 +2,6 @@
  * Strategy that posts form data and returns only the cookies the server sets, paired with an empty
  * page.
  */
-using System.Runtime.CompilerServices;
 namespace backlink.net.Html.HelpStrategy
 {
 	public class PostReadCookie : BlsHtmlHelpStrategy
@@ -11,7 +10,6 @@ namespace backlink.net.Html.HelpStrategy
 
 		private string postData;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public PostReadCookie(string postData, IGetCookie _getCookieStyle)
 		{
 			this.getCookieStyle = GetSetCookie.getInstance;
@@ -21,19 +19,16 @@ namespace backlink.net.Html.HelpStrategy
 
 		public string GetPostData
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return this.postData;
 			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
 				this.postData = value;
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override backlink.net.Interface.blsHtmlHelpData start(string url, string cookie = "")
 		{
 			backlink.net.Interface.blsHtmlHelpData data = null;

@@ -7,12 +7,10 @@ using System.Net;
 using backlink.net.Html.WebFactory;
 using System.Text;
 using System.IO;
-using System.Runtime.CompilerServices;
 namespace backlink.net.Html.WebFactory
 {
 	public class HpReadResponseStream
 	{
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string Read(HttpWebResponse hwResponse)
 		{
 			string str = string.Empty;
@@ -44,7 +42,6 @@ namespace backlink.net.Html.WebFactory
 
 		public static HpReadResponseStream getInstance
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return new HpReadResponseStream();
