@@ -45,14 +45,14 @@ namespace update
                     using (Stream so = new FileStream(filename, System.IO.FileMode.Create))
                     {
                         byte[] by = new byte[1024];
-                        int osize = st.Read(by, 0, (int)by.Length);//下载文件
+                        int osize = st.Read(by, 0, by.Length);//下载文件
                         while (osize > 0)
                         {
                             ipro.getValue += osize;
 
                             Application.DoEvents();
                             so.Write(by, 0, osize);
-                            osize = st.Read(by, 0, (int)by.Length);
+                            osize = st.Read(by, 0, by.Length);
                             Application.DoEvents();
                         }
                         so.Close();

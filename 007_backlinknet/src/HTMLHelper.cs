@@ -53,9 +53,9 @@ namespace backlink.net
         /// <param name="header"></param>
         public static CookieContainer GetCooKie(string loginUrl, string postdata, HttpHeader header)
         {
-            HttpWebRequest httpWebRequest = (null);
-            HttpWebResponse httpWebResponse = (null);
-            CookieContainer cookieContainer = (null);
+            HttpWebRequest httpWebRequest = null;
+            HttpWebResponse httpWebResponse = null;
+            CookieContainer cookieContainer = null;
 
             try
             {
@@ -85,8 +85,6 @@ namespace backlink.net
                 // which is how the returned container gathers the session cookies.
                 httpWebResponse = httpWebRequest.GetResponse() as HttpWebResponse;
                 httpWebResponse.Cookies = httpWebRequest.CookieContainer.GetCookies(httpWebRequest.RequestUri);
-                CookieCollection cookieCollection = httpWebResponse.Cookies;
-                string str1 = httpWebRequest.CookieContainer.GetCookieHeader(httpWebRequest.RequestUri);
                 httpWebResponse.Close();
                 return cookieContainer;
             }

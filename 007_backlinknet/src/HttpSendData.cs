@@ -10,9 +10,7 @@ using System;
 using System.Net;
 using System.Text;
 using System.IO;
-using interf = System.Text.RegularExpressions;
 using backlink.net.Html;
-using backlink.net;
 namespace backlink.net {
 
 public class HttpSendData
@@ -33,8 +31,6 @@ public class HttpSendData
 
 	public CookieContainer getPostCookie(string url, string postdata, string _cookies)
 	{
-		string strUrl = url;
-		string PostData = postdata;
 		HttpHeader header = new HttpHeader();
 		header.accept = StringTable.Get(544);
 		header.contentType = StringTable.Get(554);
@@ -42,20 +38,18 @@ public class HttpSendData
 		header.method = StringTable.Get(624);
 		header.userAgent = StringTable.Get(636);
 		header.cookies = _cookies;
-		return HTMLHelper.GetCooKie(strUrl, PostData, header);
+		return HTMLHelper.GetCooKie(url, postdata, header);
 	}
 
 	public string SendGetData(string url, CookieContainer cc)
 	{
-		string strUrl = url;
-		CookieContainer cookies = cc;
 		HttpHeader header = new HttpHeader();
 		header.accept = StringTable.Get(770);
 		header.contentType = StringTable.Get(780);
 		header.maxTry = 300;
 		header.method = StringTable.Get(850);
 		header.userAgent = StringTable.Get(860);
-		return HTMLHelper.GetHtml(strUrl, cookies, header);
+		return HTMLHelper.GetHtml(url, cc, header);
 	}
 
 	/// <summary>

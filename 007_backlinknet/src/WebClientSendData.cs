@@ -12,22 +12,14 @@ namespace backlink.net
 {
     public class WebClientSendData
     {
-        private IPackage privatePackage;
-        public IPackage GetPackage
-        {
-            get { return privatePackage; }
-            set { privatePackage = value; }
-        }
+        public IPackage GetPackage { get; set; }
         public string send()
         {
             var wc = new WebClient();
             wc.Headers.Add(HttpRequestHeader.AcceptEncoding, "gzip");
             var url = @"http://www.googe.cn";
             var data = wc.DownloadData(url);
-            var web8 = Encoding.GetEncoding(936).GetString(data);
-            var cn = wc.ResponseHeaders["content-typein"];
             var old = new MemoryStream(data);
-            var o=old.ToString();
             var nMs = new MemoryStream();
             int count = 0;
             //解压缩

@@ -38,10 +38,8 @@ namespace backlink.net.Html
 				';'
 			});
 			CookieCollection collection = new CookieCollection();
-			string[] array = cookieInfos;
-			for (int i = 0; i < array.Length; i++)
+			foreach (string s in cookieInfos)
 			{
-				string s = array[i];
 				// Splits on the first '=' only, so a value containing '=' stays whole. For
 				// example, "a=1; b=x=y; flag" gives cookies a=1 and b=x=y, while "flag" has no '='
 				// and is skipped.
@@ -49,7 +47,7 @@ namespace backlink.net.Html
 				{
 					'='
 				}, 2);
-				if (arr != null && arr.Count<string>() > 1)
+				if (arr != null && arr.Count() > 1)
 				{
 					Cookie cookie = new Cookie(arr[0].Trim(), arr[1].Trim());
 					collection.Add(cookie);
@@ -147,8 +145,7 @@ namespace backlink.net.Html
 			if (hinfo != null)
 			{
 				hinfo.contentType = StringTable.Get(1084);
-				HttpWebRequest hwRequest = this.createRequest(hinfo);
-				return hwRequest;
+				return this.createRequest(hinfo);
 			}
 			return null;
 		}
@@ -215,13 +212,10 @@ namespace backlink.net.Html
 		public static BlsWebHelp getInstance()
 		{
 			// Each call builds a new BlsWebHelp, so instances share only the static lock.
-			object lockObject = locker;
-			BlsWebHelp result;
-			lock (lockObject)
+			lock (locker)
 			{
-				result = new BlsWebHelp();
+				return new BlsWebHelp();
 			}
-			return result;
 		}
 	}
 }

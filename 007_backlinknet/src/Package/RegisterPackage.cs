@@ -2,7 +2,6 @@
  * Package holding a URL and a page body as plain get/set properties with no checks; either stays
  * null until set.
  */
-using backlink.net.Package;
 namespace backlink.net.Package
 {
 	public class RegisterPackage : IPackage

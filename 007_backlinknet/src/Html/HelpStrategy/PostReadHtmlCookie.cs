@@ -6,23 +6,14 @@ using System.Net;
 using backlink.net.Interface;
 namespace backlink.net.Html.HelpStrategy
 {
-    public class PostReadHtmlCookie : backlink.net.Html.HelpStrategy.BlsHtmlHelpStrategy
+    public class PostReadHtmlCookie : BlsHtmlHelpStrategy
     {
-        private string privateGetPostData;
-        public string GetPostData { get
-        {
-            return privateGetPostData;
-        }
-        set
-        {
-            privateGetPostData=value;
-        }
-        }
+        public string GetPostData { get; set; }
         public PostReadHtmlCookie(string postData)
         {
             GetPostData = postData;
         }
-        public override backlink.net.Interface.blsHtmlHelpData start(string url, string cookie = "")
+        public override blsHtmlHelpData start(string url, string cookie = "")
         {
             hwrequest = webHelp.CreateReauestPost(url, cookie);
             // The request body is written before the response is requested.

@@ -5,12 +5,9 @@
 using backlink.net.Interface;
 namespace backlink.net.Html.HelpStrategy
 {
-    public class PostReadHtmlRedirect : backlink.net.Html.HelpStrategy.BlsHtmlHelpStrategy
+    public class PostReadHtmlRedirect : BlsHtmlHelpStrategy
     {
-        private string privategetPostData;
-        public string GetPostData { get { return privategetPostData; } 
-        set{privategetPostData=value;}
-        }
+        public string GetPostData { get; set; }
         public PostReadHtmlRedirect(string postData)
         {
             GetPostData = postData;

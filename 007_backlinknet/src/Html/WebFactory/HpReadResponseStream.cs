@@ -4,7 +4,6 @@
  */
 using System;
 using System.Net;
-using backlink.net.Html.WebFactory;
 using System.Text;
 using System.IO;
 namespace backlink.net.Html.WebFactory

@@ -22,7 +22,7 @@ namespace backlink.net.Html.WebFactory
             {
                 ASCIIEncoding an = new ASCIIEncoding();
                 byte[] buffer = an.GetBytes(data);
-                len = (int)buffer.Length;
+                len = buffer.Length;
                 request.ContentLength = len;
 
                 RequestState reqState = new RequestState();
