@@ -12,7 +12,7 @@ namespace update
     {
         private System.ComponentModel.IContainer components;
 
-        private Telerik.WinControls.UI.RadProgressBar ra_ProgressBar1;
+        private Telerik.WinControls.UI.RadProgressBar radProgressBar1;
 
         private ProgressValue pro;
 
@@ -33,19 +33,19 @@ namespace update
 
         private void InitializeComponent()
         {
-            this.ra_ProgressBar1 = new Telerik.WinControls.UI.RadProgressBar();
-            ((System.ComponentModel.ISupportInitialize)(this.ra_ProgressBar1)).BeginInit();
+            this.radProgressBar1 = new Telerik.WinControls.UI.RadProgressBar();
+            ((System.ComponentModel.ISupportInitialize)(this.radProgressBar1)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this)).BeginInit();
             this.SuspendLayout();
             // 
-            // ra_ProgressBar1
+            // radProgressBar1
             // 
-            this.ra_ProgressBar1.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.ra_ProgressBar1.Location = new System.Drawing.Point(0, 0);
-            this.ra_ProgressBar1.Name = "ra_ProgressBar1";
-            this.ra_ProgressBar1.Size = new System.Drawing.Size(744, 44);
-            this.ra_ProgressBar1.TabIndex = 0;
-            this.ra_ProgressBar1.Text = "radProgressBar1";
+            this.radProgressBar1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.radProgressBar1.Location = new System.Drawing.Point(0, 0);
+            this.radProgressBar1.Name = "radProgressBar1";
+            this.radProgressBar1.Size = new System.Drawing.Size(744, 44);
+            this.radProgressBar1.TabIndex = 0;
+            this.radProgressBar1.Text = "radProgressBar1";
             // 
             // MyForm
             // 
@@ -53,7 +53,7 @@ namespace update
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             this.ClientSize = new System.Drawing.Size(744, 44);
-            this.Controls.Add(this.ra_ProgressBar1);
+            this.Controls.Add(this.radProgressBar1);
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "MyForm";
@@ -62,7 +62,7 @@ namespace update
             this.Text = "升级提示";
             this.ThemeName = "ControlDefault";
             this.TopMost = true;
-            ((System.ComponentModel.ISupportInitialize)(this.ra_ProgressBar1)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.radProgressBar1)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this)).EndInit();
             this.ResumeLayout(false);
 
@@ -90,12 +90,12 @@ namespace update
 
         public void refresh()
         {
-            ra_ProgressBar1.Minimum = 0;
-            ra_ProgressBar1.Maximum = pro.getMax;
+            radProgressBar1.Minimum = 0;
+            radProgressBar1.Maximum = pro.getMax;
             if (pro.getValue <= pro.getMax)
             {
-                ra_ProgressBar1.Value1 = pro.getValue;
-                ra_ProgressBar1.Text = pro.getText;
+                radProgressBar1.Value1 = pro.getValue;
+                radProgressBar1.Text = pro.getText;
             }
         }
        

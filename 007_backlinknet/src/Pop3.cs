@@ -64,11 +64,11 @@ namespace backlink.net
                     Reader = new StreamReader(Client.GetStream());
                     recBuffer.Add(Reader.ReadLine());
 
-                    writePop3Content(Stream, mmd.getUser, user);
+                    writePop3Content(Stream, Pop3Command.getUser, user);
 
-                    writePop3Content(Stream, mmd.getPass, pwd);
+                    writePop3Content(Stream, Pop3Command.getPass, pwd);
 
-                    writePop3Content(Stream, mmd.getStat);
+                    writePop3Content(Stream, Pop3Command.getStat);
                 }
                 catch (Exception e)
                 {
@@ -93,7 +93,7 @@ namespace backlink.net
 
             for (int i = 0; i < 3; i++)
             {
-                reply = writePop3Content(Stream, mmd.getStat);
+                reply = writePop3Content(Stream, Pop3Command.getStat);
 
                 if (!string.IsNullOrEmpty(reply) && reply.Contains("+OK"))
                 {
@@ -111,7 +111,7 @@ namespace backlink.net
 
         public void Disconnect()
         {
-            writePop3Content(Stream, mmd.getQuit);
+            writePop3Content(Stream, Pop3Command.getQuit);
 
             recBuffer.Clear();
 
@@ -129,7 +129,7 @@ namespace backlink.net
 
             try
             {
-                write(Stream, mmd.getRetr, iMailNum);
+                write(Stream, Pop3Command.getRetr, iMailNum);
 
                 mailBody = Reader.ReadLine();
 
@@ -159,7 +159,7 @@ namespace backlink.net
 
                     if (ifDelBackup)
                     {
-                        writePop3Content(Stream, mmd.getDele, iMailNum);
+                        writePop3Content(Stream, Pop3Command.getDele, iMailNum);
                     }
                 }
 

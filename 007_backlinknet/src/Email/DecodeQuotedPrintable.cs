@@ -21,34 +21,34 @@ namespace backlink.net.Email
         /// <summary>
         /// 将字节数据块写入到流中
         /// </summary>
-        /// <param name="o"></param>
-        /// <param name="s"></param>
-        private static void WriteBytes(Stream o, byte[] s)
+        /// <param name="stream"></param>
+        /// <param name="bytes"></param>
+        private static void WriteBytes(Stream stream, byte[] bytes)
         {
-            o.Write(s, 0, s.Length);
+            stream.Write(bytes, 0, bytes.Length);
         }
 
         /// <summary>
         /// 去除不成对的回车和换行符
         /// </summary>
-        /// <param name="o"></param>
+        /// <param name="text"></param>
         /// <returns></returns>
-        private static string RemoveNewLine(string o)
+        private static string RemoveNewLine(string text)
         {
-            if (o == null)
+            if (text == null)
             {
                 throw new ArgumentNullException("text");
             }
-            StringBuilder stringBuilder = new StringBuilder(o.Length);
-            for (int i = 0; i < o.Length; i++)
+            StringBuilder stringBuilder = new StringBuilder(text.Length);
+            for (int i = 0; i < text.Length; i++)
             {
                 // A CR is kept only when the next character is LF, and an LF only when the
                 // character before it in the input is CR, so "a\rb\nc\r\n" becomes "abc\r\n".
-                if (o[i] != '\r' || i + 1 < o.Length && o[i + 1] == '\n')
+                if (text[i] != '\r' || i + 1 < text.Length && text[i + 1] == '\n')
                 {
-                    if (o[i] != '\n' || (i - 1 >= 0 && o[i - 1] == '\r'))
+                    if (text[i] != '\n' || (i - 1 >= 0 && text[i - 1] == '\r'))
                     {
-                        stringBuilder.Append(o[i]);
+                        stringBuilder.Append(text[i]);
                     }
                 }
             }
@@ -58,71 +58,71 @@ namespace backlink.net.Email
         /// <summary>
         ///识别并处理软回车（就是行尾的“=”  后续的数据应与本行首数据相连）
         /// </summary>
-        /// <param name="o"></param>
+        /// <param name="text"></param>
         /// <returns></returns>
-        private static string RunHuiChe(string o)
+        private static string RunHuiChe(string text)
         {
-            if (o == null)
+            if (text == null)
             {
                 throw new ArgumentNullException("text");
             }
             //替换软回车字符串
-            o = RemoveNewLine(o);
+            text = RemoveNewLine(text);
             // Lone breaks are already gone here, so only the CRLF form of a soft break is left to
             // match: "ab=\r\ncd" becomes "abcd".
-            return Regex.Replace(o, "=\r\n", "");
+            return Regex.Replace(text, "=\r\n", "");
         }
 
 
         /// <summary>
         /// 将ascii码解码成原始格式
         /// </summary>
-        /// <param name="o"></param>
+        /// <param name="subString"></param>
         /// <returns></returns>
-        private static byte[] BytesSubstring(string o)
+        private static byte[] BytesSubstring(string subString)
         {
-            if (o == null)
+            if (subString == null)
             {
                 throw new ArgumentNullException("subString");
             }
             // Accepts only a one- or two-character tail that starts with '=', such as "=" or "=4",
             // and returns it unchanged as its ASCII bytes.
-            if (o.Length >= 3)
+            if (subString.Length >= 3)
             {
                 throw new ArgumentException("subString不是正确的Quoted-Printable编码子串", "subString");
             }
-            if (o.Length <= 0)
+            if (subString.Length <= 0)
             {
                 throw new ArgumentException("subString不是正确的Quoted-Printable编码子串", "subString");
             }
-            if (o[0] != '=')
+            if (subString[0] != '=')
             {
                 throw new ArgumentException("subString不是正确的Quoted-Printable编码子串", "subString");
             }
-            return Encoding.ASCII.GetBytes(o);
+            return Encoding.ASCII.GetBytes(subString);
         }
 
         /// <summary>
         /// 解码=27之类的字符 返回相应的解码
         /// </summary>
-        /// <param name="o"></param>
+        /// <param name="subString"></param>
         /// <returns></returns>
-        private static byte[] DecodeSubString(string o)
+        private static byte[] DecodeSubString(string subString)
         {
-            if (o == null)
+            if (subString == null)
             {
                 throw new ArgumentNullException("subString");
             }
-            if (o.Length != 3)
+            if (subString.Length != 3)
             {
                 throw new ArgumentException("subString必须等于3", "subString");
             }
-            if (o[0] != '=')
+            if (subString[0] != '=')
             {
                 throw new ArgumentException("subString不是正确的Quoted-Printable编码子串", "subString");
             }
             // A triple that holds '?' produces no bytes, so it is dropped from the output.
-            if (o.Contains("?"))
+            if (subString.Contains("?"))
             {
                 return new byte[0];
             }
@@ -130,10 +130,10 @@ namespace backlink.net.Email
             // that does not parse, such as "=ZZ", is written back as its own three ASCII bytes.
             try
             {
-                string subString = o.Substring(1);
+                string hex = subString.Substring(1);
                 byte[] bytes = new byte[]
                 {
-                    Convert.ToByte(subString, 16)
+                    Convert.ToByte(hex, 16)
                 };
                 //解码成ascii码的值                
                 return bytes;
@@ -141,36 +141,36 @@ namespace backlink.net.Email
             catch (FormatException)
             {
                 //解码出错，则依原样输出
-                return Encoding.ASCII.GetBytes(o);
+                return Encoding.ASCII.GetBytes(subString);
             }
         }
 
         /// <summary>
         /// 从QuotedPrintable编码转化为原始编码
         /// </summary>
-        /// <param name="o"></param>
-        /// <param name="s"></param>
+        /// <param name="toDecode"></param>
+        /// <param name="underscoreIsSpace"></param>
         /// <returns></returns>
-        private static byte[] DecodeFromQuotedPrintable(string o, bool s)
+        private static byte[] DecodeFromQuotedPrintable(string toDecode, bool underscoreIsSpace)
         {
-            if (o == null)
+            if (toDecode == null)
             {
                 throw new ArgumentNullException("toDecode");
             }
             byte[] array = null;
             using (MemoryStream memoryStream = new MemoryStream())
             {
-                o = RunHuiChe(o);
+                toDecode = RunHuiChe(toDecode);
                 int i = 0;
-                while (i < o.Length)
+                while (i < toDecode.Length)
                 {
-                    char c = o[i];
+                    char c = toDecode[i];
                     if (c != '=')
                     {
-                        // When s is true an underscore stands for a space (byte 32); otherwise it
-                        // is kept. Every other character is cast straight to a byte, so a
-                        // character above 255 keeps only its low 8 bits.
-                        if (c != '_' || s == false)
+                        // When underscoreIsSpace is true an underscore stands for a space (byte
+                        // 32); otherwise it is kept. Every other character is cast straight to a
+                        // byte, so a character above 255 keeps only its low 8 bits.
+                        if (c != '_' || underscoreIsSpace == false)
                         {
                             memoryStream.WriteByte((byte)c);
                         }
@@ -183,14 +183,14 @@ namespace backlink.net.Email
                     {
                         // Fewer than three characters from '=' to the end cannot form a triple, so
                         // the tail is copied as it is and the loop stops.
-                        if (o.Length - i < 3)
+                        if (toDecode.Length - i < 3)
                         {
-                            byte[] o2 = BytesSubstring(o.Substring(i));
-                            WriteBytes(memoryStream, o2);
+                            byte[] tail = BytesSubstring(toDecode.Substring(i));
+                            WriteBytes(memoryStream, tail);
                             break;
                         }
-                        string toDecode = o.Substring(i, 3);
-                        WriteBytes(memoryStream, DecodeSubString(toDecode));
+                        string triple = toDecode.Substring(i, 3);
+                        WriteBytes(memoryStream, DecodeSubString(triple));
                         // Together with the i++ below, this moves past the whole three-character
                         // triple.
                         i += 2;

@@ -8,7 +8,6 @@ namespace backlink
 {
     public class showValidateAdapter : IShowUserInput
     {
-        #region o1showSelfValidate
         public string getUrl { get; set; }
         public ValidateMessage getUserInput()
         {
@@ -16,6 +15,5 @@ namespace backlink
             sv.ShowDialog();
             return new  ValidateMessage(sv.getUserInput, sv.getCookie);
         }
-        #endregion
     }
 }

@@ -1,6 +1,6 @@
 namespace backlink.net
 {
-    public class mmd
+    public class Pop3Command
     {
         public static string getUser
         {
