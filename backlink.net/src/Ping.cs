@@ -21,15 +21,15 @@ namespace backlink.net
             try
             {
                 string urlPost = "http://www.pingomatic.com/ping/RPC2Http://sample-blog.example/";
-                string htmltemplate = "text/xml";
+                string contentType = "text/xml";
 
                 string urlReferrer = "http://api.pingomatic.com/";
                 //XML-RPC data;
-                string sSql = this.GetHTML();
+                string xmlRpc = this.GetHTML();
                 // The reply text is turned back into UTF-8 bytes so XElement.Load can parse it
                 // from a stream. A reply that is not well-formed XML throws here and goes to the
                 // catch.
-                string result = this.PostToUrl(urlPost, sSql, htmltemplate, urlReferrer, false, Encoding.UTF8);
+                string result = this.PostToUrl(urlPost, xmlRpc, contentType, urlReferrer, false, Encoding.UTF8);
                 Stream ms = new MemoryStream(Encoding.UTF8.GetBytes(result));
                 XElement noteX = XElement.Load(ms);
                 var vals = noteX.Descendants("boolean");
@@ -38,8 +38,8 @@ namespace backlink.net
                 // nothing.
                 if (vals.Count() > 0)
                 {
-                    string tet = vals.ElementAtOrDefault(0).Value;
-                    if (tet == "1")
+                    string value = vals.ElementAtOrDefault(0).Value;
+                    if (value == "1")
                     {
                         Console.WriteLine("SUCCESS: ");
                     }
@@ -81,9 +81,9 @@ namespace backlink.net
         /// <param name="sContentType"></param>
         /// <param name="sReferer"></param>
         /// <param name="bGZip"></param>
-        /// <param name="ssResponseEncoding"></param>
+        /// <param name="responseEncoding"></param>
         /// <returns></returns>
-        private string PostToUrl(string url, string sPostData, string sContentType, string sReferer, bool bGZip, Encoding ssResponseEncoding)
+        private string PostToUrl(string url, string sPostData, string sContentType, string sReferer, bool bGZip, Encoding responseEncoding)
         {
             ASCIIEncoding encoding = new ASCIIEncoding();
             // The body is encoded as ASCII, so ContentLength is its byte count. Any non-ASCII
@@ -111,7 +111,7 @@ namespace backlink.net
             Stream stream2 = response.GetResponseStream();
             // The reply is decoded with the encoding the caller passes, which postToPing sets to
             // UTF-8.
-            string sResult = new StreamReader(stream2, ssResponseEncoding).ReadToEnd();
+            string sResult = new StreamReader(stream2, responseEncoding).ReadToEnd();
             response.Close();
             return sResult;
         }

@@ -9,10 +9,10 @@ namespace backlink.net.Html.WebFactory
 {
     public class HpWritePostData
     {
-        private ManualResetEvent allDone2;
+        private ManualResetEvent requestStreamDone;
 
         public HpWritePostData() {
-            allDone2 = new ManualResetEvent(false);
+            requestStreamDone = new ManualResetEvent(false);
         }
 
         public int Write(HttpWebRequest request, string data) {
@@ -30,7 +30,7 @@ namespace backlink.net.Html.WebFactory
 
                 request.BeginGetRequestStream(new AsyncCallback(GetRequestStreamCallback), reqState);
                 //等JOb做完，只等15分钟，15分钟后不管做没做完。
-                allDone2.WaitOne(TimeSpan.FromMinutes(15));
+                requestStreamDone.WaitOne(TimeSpan.FromMinutes(15));
 
                 if (reqState.responseStream != null)
                 {
@@ -75,7 +75,7 @@ namespace backlink.net.Html.WebFactory
             {
                 WriteLog.CreateLog(e);
             }
-            allDone2.Set();
+            requestStreamDone.Set();
         }
 
         /// <summary>
